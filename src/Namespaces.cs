@@ -1,0 +1,22 @@
+// Namespaces that the sources name in using directives only: a namespace exists for C#
+// once it holds a type, so each gets its documentation class (the NamespaceDoc convention).
+
+namespace Calvetix.XB.Epma.Base.Util
+{
+    /// <summary>
+    /// Utilities of the base layer.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace Calvetix.XB.Epma.Props.Data
+{
+    /// <summary>
+    /// Settings of the data classes.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
