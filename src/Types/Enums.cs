@@ -237,8 +237,8 @@ namespace Calvetix.XB.Epma.Types
     /// </summary>
     public enum WaveformType
     {
-        /// <summary>raw (3-point average)</summary>
-        SRAW, Original = SRAW, NoSmoothing = SRAW,
+        /// <summary>raw; VESSEL: the measured waveform the automatic smoothing search smooths</summary>
+        SRAW, Original = SRAW, NoSmoothing = SRAW, VESSEL = SRAW,
         /// <summary>processed (smoothed, background removed)</summary>
         LSPMOD,
         /// <summary>low smoothing</summary>
@@ -249,7 +249,6 @@ namespace Calvetix.XB.Epma.Types
         HSP, NinetypePointsSmooth = HSP,
         /// <summary>automatic smoothing points</summary>
         AUTOP,
-        VESSEL,
     }
 
     /// <summary>
@@ -267,8 +266,10 @@ namespace Calvetix.XB.Epma.Types
     /// </summary>
     public enum WaveTypes
     {
-        Raw,
-        Smoothing, PROCESSED = Smoothing,
+        /// <summary>measured; PROCESSED: the waveform the automatic smoothing search reads at the end of a measurement</summary>
+        Raw, PROCESSED = Raw,
+        Smoothing,
+        /// <summary>background removed; SEARCH: no baseline is drawn over it</summary>
         BGRemoval, SEARCH = BGRemoval,
     }
 
