@@ -20,3 +20,43 @@ namespace Calvetix.XB.Epma.Props.Data
     {
     }
 }
+
+namespace Calvetix.XB.Epma.Base.Gui
+{
+    /// <summary>
+    /// User interface parts of the base layer.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace Calvetix.XB.Epma.Base.Data
+{
+    /// <summary>
+    /// Data parts of the base layer.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace Calvetix.XB.Epma.Base.Render
+{
+    /// <summary>
+    /// Rendering parts of the base layer.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace Calvetix.XB.Epma.CalcLib
+{
+    /// <summary>
+    /// Calculation library.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
