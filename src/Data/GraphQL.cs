@@ -177,7 +177,7 @@ namespace Calvetix.XB.Epma.Data
                 for (int i = 0; i < peakPositions.Count; i++)
                 {
                     xOffsets[i] = peakPositions[i].RPSx;
-                    if (param.WLUnit == Types.WavelengthUnit.ANGS.ToString())
+                    if (param.WLUnit == Types.WavelengthUnit.TWOD.ToString())
                     {
                         xOffsets[i] = peakPositions[i].RPSx / 10f;
                     }

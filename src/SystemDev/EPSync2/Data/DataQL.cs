@@ -909,7 +909,7 @@ namespace Calvetix.XB.Epma.Data
                 if (GraphicsPath.PointCount != 0)
                 {
                     RectangleF rect = GraphicsPath.GetBounds();
-                    peakStrings.SetOriginName(new PointF(rect.Y, rect.Y));
+                    peakStrings.SetOriginName(new PointF(rect.X, rect.Y));
                     peakStrings.SetOriginWidthHeightName(rect.Width, rect.Height);
                 }
 
