@@ -1181,7 +1181,7 @@ namespace Calvetix.XB.Epma.Data
 
                     QLProcessProp go = qlprops;
 
-                    this.yValues = new double[xValues.Length];
+                    this.yValues = new double[rawdata.Intensity.Length];
 
                     switch (go.WaveformType)
                     {
