@@ -29,19 +29,29 @@ namespace Calvetix.XB.Epma.Example
             lif.AddLine(1.9360, 3000, 0.012);   // Fe Ka
             lif.AddLine(1.7566, 450, 0.012);    // Fe Kb
             lif.AddLine(2.2897, 800, 0.014);    // Cr Ka
-            lif.AddLine(1.6591, 300, 0.011);    // Ni Ka
+            lif.AddLine(1.6579, 300, 0.011);    // Ni Ka
             SpectrometerStub pet = new SpectrometerStub(5.6, 2.6, 0.005, 2);
             pet.AddLine(3.3584, 2500, 0.03);    // Ca Ka
             pet.AddLine(5.3722, 600, 0.045);    // S Ka
             pet.AddLine(2.7497, 400, 0.025);    // Ti Ka
             SpectrometerStub[] spectrometers = { lif, pet };
 
+            DataQL[] spectra = { new DataQL(), new DataQL() };
+            file.Add(spectra[0], 1, 1);
+            file.Add(spectra[1], 1, 2);
+            DataQLList list = new DataQLList();
+            list.Add(file);
+            list.OnMeasureBegin(file);
             for (int channel = 1; channel <= 2; channel++)
             {
-                DataQL data = new DataQL();
-                file.Add(data, 1, channel);
-                Measure(data, spectrometers[channel - 1]);
+                Measure(spectra[channel - 1], spectrometers[channel - 1]);
+            }
+            list.OnMeasureEnd(file);
+            ReportList(list, file, output);
 
+            for (int channel = 1; channel <= 2; channel++)
+            {
+                DataQL data = spectra[channel - 1];
                 string folder = file.FilePath + "\\CH" + channel;
                 data.SaveAs(folder);
 
@@ -114,6 +124,51 @@ namespace Calvetix.XB.Epma.Example
         }
 
         /// <summary>
+        /// Writes the multi display of the list in three layouts, saves and reloads the list settings,
+        /// and writes the sum of the two spectra
+        /// </summary>
+        private static void ReportList(DataQLList list, DataFile file, string output)
+        {
+            QLDataListProp listProps = list.DataListProp as QLDataListProp;
+            MultiDisplaySettingsProp display = listProps.MultiDispSettings;
+            display.OptionalInfo.Cond = true;
+            display.OptionalInfo.Identification = true;
+            display.OptionalInfo.QuantitizeResult = true;
+            foreach (bool threeD in new[] { true, false })
+            {
+                display.MultiDisplay.Type = WaveDisplayType.Overlay;
+                display.MultiDisplay.ThreeD = threeD;
+                File.WriteAllBytes(Path.Combine(output, threeD ? "overlay3d.png" : "overlay2d.png"), list.MakeImage(1000, 700, display).ToArray());
+            }
+            display.MultiDisplay.Type = WaveDisplayType.Display;
+            display.MultiDisplay.ThreeD = false;
+            File.WriteAllBytes(Path.Combine(output, "tile.png"), list.MakeImage(1000, 700, display).ToArray());
+
+            list.SaveListProps(file, file.FilePath);
+            list.LoadListProps(file, file.FilePath);
+
+            SpectralCalcProp calculation = new SpectralCalcProp();
+            calculation.CalcMode = CalculationTypes.Sum;
+            calculation.AxisUnit = "counts";
+            foreach (string item in new[] { "P1", "P2", "P1 + P2" })
+            {
+                SpectrumDataProp data = new SpectrumDataProp();
+                data.CalculationItem = item;
+                data.DisplayItem = true;
+                data.LineColor = item == "P2" ? Color.Red : Color.Blue;
+                calculation.SpectrumData.Add(data);
+            }
+            if (list.SpectralCalculation(calculation))
+            {
+                File.WriteAllBytes(Path.Combine(output, "sum.png"), list.MakeCalcImage(1000, 700, calculation).ToArray());
+            }
+            foreach (QNResultProp result in listProps.QNProcess.Results)
+            {
+                Console.WriteLine("{0,-3} k {1,8:F4}  {2,7:F2} wt%", result.Element, result.KRatio, result.WeightRatioNorm);
+            }
+        }
+
+        /// <summary>
         /// Writes the pictures and the raw-data export of a spectrum and prints its peaks
         /// </summary>
         private static void Report(DataQL data, string name)
@@ -135,7 +190,7 @@ namespace Calvetix.XB.Epma.Example
             Console.WriteLine("{0} ({1}): {2} peaks", data.GetCrystal().Name, name, data.PeakList.Count);
             foreach (PeakListProp peak in data.PeakList)
             {
-                Console.WriteLine("  {0,9:F4} A  net {1,9:F1}", peak.PeakWL, peak.NetIntensity);
+                Console.WriteLine("  {0,9:F4} A  net {1,9:F1}  {2} (class {3})", peak.PeakWL, peak.NetIntensity, peak.PeakName, peak.Class);
             }
         }
     }

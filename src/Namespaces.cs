@@ -60,3 +60,13 @@ namespace Calvetix.XB.Epma.CalcLib
     {
     }
 }
+
+namespace Calvetix.XB.Epma.CoreLib
+{
+    /// <summary>
+    /// Core library.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}

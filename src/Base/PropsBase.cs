@@ -58,7 +58,7 @@ namespace Calvetix.XB.Epma.Base
 
         #region Properties
         /// <summary>
-        /// Value of an item
+        /// Value of an item; setting null gives the item the default value of its type
         /// </summary>
         public object this[Enum item]
         {
@@ -66,7 +66,7 @@ namespace Calvetix.XB.Epma.Base
             set
             {
                 CheckItem(item.ToString());
-                items[item.ToString()] = value;
+                items[item.ToString()] = value ?? CreateDefault(infos.First(info => info.Name == item.ToString()));
                 dirty = true;
             }
         }

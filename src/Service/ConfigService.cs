@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Calvetix.XB.Epma.Base;
 using Calvetix.XB.Epma.Props;
@@ -87,13 +88,46 @@ namespace Calvetix.XB.Epma.Service
         }
 
         /// <summary>
+        /// The standard intensity [cps/nA] of the X-ray line at the peak wavelength: among the entries of the line
+        /// at the accelerating voltage nearest to the one given, interpolated linearly in wavelength (the end
+        /// entries beyond the table); 0 when the table has no entry of the line
+        /// </summary>
+        public double GetStandardIntensity(PropsList<StdIntensityProp> stdIntensities, double accVoltage, XRayType xrayType, Wavelength peakWL)
+        {
+            List<StdIntensityProp> line = stdIntensities.Where(entry => entry.XRayType == xrayType).ToList();
+            if (line.Count == 0)
+            {
+                return 0.0;
+            }
+            double voltage = line.OrderBy(entry => Math.Abs(entry.AccVoltage - accVoltage)).First().AccVoltage;
+            List<StdIntensityProp> points = line.Where(entry => entry.AccVoltage == voltage).OrderBy(entry => entry.PeakWL).ToList();
+            double wavelength = peakWL.RawValue;
+            int upper = points.FindIndex(entry => entry.PeakWL >= wavelength);
+            if (upper <= 0)
+            {
+                return upper == 0 ? points[0].Intensity : points[points.Count - 1].Intensity;
+            }
+            StdIntensityProp low = points[upper - 1];
+            StdIntensityProp high = points[upper];
+            return low.Intensity + (high.Intensity - low.Intensity) * (wavelength - low.PeakWL) / (high.PeakWL - low.PeakWL);
+        }
+
+        /// <summary>
+        /// Path of a file of the library's Settings folder
+        /// </summary>
+        internal static string SettingsPath(string fileName)
+        {
+            string folder = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
+            return Path.Combine(folder, "Settings", fileName);
+        }
+
+        /// <summary>
         /// Reads a settings file of the library's Settings folder
         /// </summary>
         internal static T LoadSettings<T>(string fileName) where T : PropsBase, new()
         {
-            string folder = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             T settings = new T();
-            settings.Load(Path.Combine(folder, "Settings", fileName));
+            settings.Load(SettingsPath(fileName));
             return settings;
         }
         #endregion

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Calvetix.XB.Epma.Base;
 using Calvetix.XB.Epma.Condition;
-using Calvetix.XB.Epma.MathLib.WaveformLib;
+using static Calvetix.XB.Epma.MathLib.WaveformLib;
 using Calvetix.XB.Epma.Props;
 using Calvetix.XB.Epma.Service;
 using Calvetix.XB.Epma.Types;

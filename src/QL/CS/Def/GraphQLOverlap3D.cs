@@ -30,7 +30,7 @@ namespace Calvetix.XB.Epma.Data {
         /// <summary>Sets the new graph attributes.</summary>
         /// <param name="param">Overlapping multiple graph drawing propeties.</param>
         /// <param name="drawProp">Multiple properties for drawing graph.</param>
-        public override void SetNewDrawprops(DrawParams param, Data.QLProps.MultiDisplaySettingsProp drawProp) {
+        public override void SetNewDrawprops(DrawParams param, QLProps.MultiDisplaySettingsProp drawProp) {
             // Drawn label
             this.drawLabel = new DrawLabel();
             this.dictLabel = new List<string>();

@@ -27,7 +27,7 @@ namespace Calvetix.XB.Epma.Data {
         /// <summary>Sets new drawing properties.</summary>
         /// <param name="param">Overlapping multiple graph drawing properties.</param>
         /// <param name="drawProp">Multiple properties for drawing graph.</param>
-        public override void SetNewDrawprops(DrawParams param, Data.QLProps.MultiDisplaySettingsProp drawProp)
+        public override void SetNewDrawprops(DrawParams param, QLProps.MultiDisplaySettingsProp drawProp)
         {
             this.drawLabel = new DrawLabel();
             this.dictLabel = new List<string>();

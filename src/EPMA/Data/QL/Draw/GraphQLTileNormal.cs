@@ -41,8 +41,8 @@ namespace Calvetix.XB.Epma.Data {
 
                         drawParams.GraphicsPath = null;
                         drawParams.YInnerDisplay = DrawLib.Required.FALSE;
-                        drawParams.XMax = multiProp.SpectrumDisp[graphCount].WavelengthStart.GetValue(Types.WavelengthUnit.nm);
-                        drawParams.XMin = multiProp.SpectrumDisp[graphCount].WavelengthEnd.GetValue(Types.WavelengthUnit.nm);
+                        drawParams.XMax = multiProp.SpectrumDisp[graphCount].WavelengthStart.GetValue(Types.WavelengthUnit.AKR);
+                        drawParams.XMin = multiProp.SpectrumDisp[graphCount].WavelengthEnd.GetValue(Types.WavelengthUnit.AKR);
                         this.AdjustXMinMax(drawParams);
                         this.Draw(g, width, height, graphCount, drawParams);
 

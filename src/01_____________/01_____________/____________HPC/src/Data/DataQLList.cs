@@ -2523,7 +2523,7 @@ namespace Calvetix.XB.Epma.Data
 
             #endregion
 
-            DataFile data = MeasureSimulate.CreateST(sample, condSTProp, calcWavelength, calcIntensity, spDir);
+            FileStream data = MeasureSimulate.CreateST(sample, condSTProp, calcWavelength, calcIntensity, spDir);
             data.Close();
 
         }
