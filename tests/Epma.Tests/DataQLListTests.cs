@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+using Calvetix.XB.Epma.Condition;
+using Calvetix.XB.Epma.Data;
+using Calvetix.XB.Epma.Data.QLProps;
+using Calvetix.XB.Epma.Props;
+using Calvetix.XB.Epma.Stubs;
+using Calvetix.XB.Epma.Types;
+using Xunit;
+
+namespace Epma.Tests
+{
+    /// <summary>
+    /// The jobs of DataQLList over a data file measured as the example does
+    /// </summary>
+    public class DataQLListTests
+    {
+        /// <summary>A list over a file with LiF (Fe Ka, Fe Kb, Cr Ka) and PET (Ca Ka), measured</summary>
+        private static DataQLList MeasuredList(CondQLProp condition = null)
+        {
+            DataFile file = Spectra.File(condition ?? Spectra.Condition());
+            DataQL lif = new DataQL();
+            DataQL pet = new DataQL();
+            file.Add(lif, 1, 1);
+            file.Add(pet, 1, 2);
+            DataQLList list = new DataQLList();
+            list.Add(file);
+            list.OnMeasureBegin(file);
+            SpectrometerStub lifStub = Spectra.Stub(1);
+            lifStub.AddLine(1.7566, 300, 0.012);
+            Measure(lif, lifStub);
+            Measure(pet, Spectra.Stub(2));
+            list.OnMeasureEnd(file);
+            return list;
+        }
+
+        private static void Measure(DataQL data, SpectrometerStub stub)
+        {
+            data.OnMeasurePrepareData(stub.PointCount, 1, 1);
+            data.OnMeasureBegin();
+            data.OnMeasurePositionBegin(1);
+            data.OnMeasureIntegralBegin(1);
+            foreach (Calvetix.XB.Epma.Service.DComRecvXrayProfile packet in stub.Scan(100))
+            {
+                data.OnMeasure(Calvetix.XB.Epma.Service.DComEvent.GetData, packet);
+            }
+            data.OnMeasureIntegralEnd(1);
+            data.OnMeasurePositionEnd(1);
+            data.OnMeasureEnd();
+        }
+
+        private static QLDataListProp Props(DataQLList list)
+        {
+            return list.DataListProp as QLDataListProp;
+        }
+
+        /// <summary>Runs the action, closing the message boxes it shows at once; returns how many it showed</summary>
+        private static int MessageBoxes(Action action)
+        {
+            int count = 0;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        count++;
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return count;
+        }
+
+        [Fact]
+        public void MeasuringTheList_IdentifiesQuantifiesAndListsTheSpectra()
+        {
+            DataQLList list = MeasuredList();
+            DataQL lif = list[0] as DataQL;
+            DataQL pet = list[1] as DataQL;
+            Assert.Equal(new[] { "Cr Ka", "Fe Ka", "Fe Kb" }, lif.PeakList.Select(p => p.PeakName));
+            Assert.Equal(new[] { 2, 1, 1 }, lif.PeakList.Select(p => p.Class));
+            Assert.Equal("Ca Ka", pet.PeakList.Single().PeakName);
+
+            MultiDisplaySettingsProp display = Props(list).MultiDispSettings;
+            Assert.Equal(WaveDisplayType.Overlay, display.MultiDisplay.Type);
+            Assert.True(display.MultiDisplay.ThreeD);
+            Assert.Equal(WaveformType.FourPointsSmooth, display.CommonSetting.WaveformType);
+            Assert.Equal(new[] { "LiF/CH1", "PET/CH2" }, display.SpectrumDisp.Select(s => s.DataName));
+
+            QNProcessProp qn = Props(list).QNProcess;
+            Assert.Equal(QNIntensityType.PeakValue, qn.Calculation.Intensity);
+            Assert.Equal(new List<Element> { Element.Ca, Element.Cr, Element.Fe }, qn.Results.Select(r => r.Element).ToList());
+            Assert.Equal(100, qn.Results.Sum(r => r.WeightRatioNorm), 6);
+            QNResultProp fe = qn.Results.Single(r => r.Element == Element.Fe);
+            Assert.Equal(1000 / (1800 * 20 * 0.1), fe.KRatio, 2);
+        }
+
+        [Fact]
+        public void SpectraNotMeasuredOrNotToIdentify_KeepTheirPeaksUnidentified()
+        {
+            CondQLProp condition = Spectra.Condition();
+            condition.Crystals[0].Identification = false;
+            DataFile file = Spectra.File(condition);
+            DataQL lif = new DataQL();
+            DataQL pet = new DataQL();
+            file.Add(lif, 1, 1);
+            file.Add(pet, 1, 2);
+            DataQLList list = new DataQLList();
+            list.Add(file);
+            list.OnMeasureBegin(file);
+            Measure(lif, Spectra.Stub(1));
+            pet.OnMeasureBegin();
+            pet.OnMeasureEnd();
+            list.OnMeasureEnd(file);
+
+            Assert.Equal(2, lif.PeakList.Count);
+            Assert.All(lif.PeakList, peak => Assert.Equal(string.Empty, peak.PeakName));
+            Assert.Empty(pet.PeakList);
+            Assert.Empty(Props(list).QNProcess.Results);
+        }
+
+        [Fact]
+        public void ListSettings_ComeBackFromTheFolderAndFromBinarySerialization()
+        {
+            DataQLList list = MeasuredList();
+            DataFile file = list.DataFileList[0];
+            Props(list).MultiDispSettings.MultiDisplay.Horz = 4;
+            list.SaveListProps(file, file.FilePath);
+            Assert.Equal(new List<Element> { Element.Cr, Element.Fe, Element.Fe, Element.Ca }, (file.Condition as CondQLProp).XRays.Select(x => x.Element).ToList());
+            Assert.Equal(3, file.Props.Elements.Count);
+
+            DataQLList loaded = new DataQLList();
+            loaded.Add(file);
+            loaded.LoadListProps(file, file.FilePath);
+            Assert.Equal(4, Props(loaded).MultiDispSettings.MultiDisplay.Horz);
+            Assert.Equal(3, Props(loaded).QNProcess.Results.Count);
+
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, list);
+                stream.Position = 0;
+                DataQLList copy = (DataQLList)new BinaryFormatter().Deserialize(stream);
+                Assert.Equal(list.DataListProp.SaveXml(), copy.DataListProp.SaveXml());
+                Assert.Equal(list.DrawProps.SaveXml(), copy.DrawProps.SaveXml());
+            }
+        }
+
+        [Theory]
+        [InlineData(WaveDisplayType.Overlay, true, false)]
+        [InlineData(WaveDisplayType.Overlay, false, false)]
+        [InlineData(WaveDisplayType.Display, false, false)]
+        [InlineData(WaveDisplayType.Display, false, true)]
+        [InlineData(WaveDisplayType.MultipleElement, false, false)]
+        public void MultiDisplay_DrawsEveryLayout(WaveDisplayType type, bool threeD, bool commonXAxis)
+        {
+            DataQLList list = MeasuredList();
+            MultiDisplaySettingsProp display = Props(list).MultiDispSettings;
+            display.MultiDisplay.Type = type;
+            display.MultiDisplay.ThreeD = threeD;
+            display.MultiDisplay.CommonXAxis = commonXAxis;
+            Assert.True(Spectra.InkPixels(list.MakeImage(800, 600, display)) > 2000);
+            Assert.True(Spectra.InkPixels(list.MakeThumbnail(200, 150)) > 200);
+        }
+
+        [Fact]
+        public void Reports_OfferTheMultiGraphAndEachSpectrum_WithTheOptionalTables()
+        {
+            DataQLList list = MeasuredList();
+            ReportDataTypeQL graph = new ReportDataTypeQL();
+            graph.Type = ReportDataType.Graph;
+            IList<ReportDataTypeBase> types = list.GetAvailableTypes(graph);
+            Assert.Equal(new object[] { ReportDataTypeQL.FilterTypes.Multiple, ReportDataTypeQL.FilterTypes.Single, ReportDataTypeQL.FilterTypes.Single }, types.Select(t => t.Filter));
+            Assert.All(types, type => Assert.True(list.MatchesType(type)));
+            Assert.All(types, type => Assert.True(Spectra.InkPixels(list.MakeImage(type, 800, 600)) > 2000));
+            Assert.Equal(new[] { string.Empty, "LiF", "PET" }, list.GetCrystalName());
+
+            ReportDataTypeQL missing = new ReportDataTypeQL();
+            missing.Type = ReportDataType.Graph;
+            missing.SetFilterChannelDir(5, CrystalDir.Dir1);
+            Assert.False(list.MatchesType(missing));
+            Assert.Null(list.MakeImage(missing, 800, 600));
+            ReportDataTypeQL text = new ReportDataTypeQL();
+            text.Type = ReportDataType.Text;
+            Assert.True(list.MatchesType(text));
+            Assert.Null(list.MakeImage(text, 800, 600));
+
+            MultiDisplaySettingsProp options = Props(list).MultiDispSettings;
+            int plain = Spectra.InkPixels(list.MakeImage(types[0], 800, 600));
+            options.OptionalInfo.Identification = true;
+            options.OptionalInfo.QuantitizeResult = true;
+            options.OptionDisplay1.Class1Elements = "Fe";
+            options.OptionDisplay1.Class2Elements = "Ca Cr";
+            options.OptionDisplay1.QuantitizeHeader = "No.  Element  K-ratio  Wt%";
+            Assert.True(Spectra.InkPixels(list.MakeImage(types[0], 800, 600)) > plain + 500);
+        }
+
+        [Fact]
+        public void SpectralCalculation_SumSubtractionDivisionAndUserExpression()
+        {
+            DataQLList list = MeasuredList();
+            int fe = (list[0] as DataQL).GetIndex(Spectra.FeKa);
+            // the PET spectrum (P2) ends at 2.6 A: on the LiF axis it holds its background of 20 counts
+            foreach (Tuple<CalculationTypes, string, double> calculation in new[]
+            {
+                Tuple.Create(CalculationTypes.Sum, "", 1020.0 + 20),
+                Tuple.Create(CalculationTypes.Subtraction, "", 1020.0 - 20),
+                Tuple.Create(CalculationTypes.Division, "", 1020.0 / 20),
+                Tuple.Create(CalculationTypes.UserDefined, "(p1 - P2) * 2", 2000.0),
+            })
+            {
+                SpectralCalcProp props = CalcProps(calculation.Item1, calculation.Item2);
+                Assert.True(list.SpectralCalculation(props));
+                Assert.Equal(calculation.Item3, list.CalcIntensity[fe], 6);
+            }
+            Assert.True(DataQLList.CheckException("P1 * 2"));
+            Assert.False(DataQLList.CheckException("P1 * (2"));
+
+            SpectralCalcProp sum = CalcProps(CalculationTypes.Sum, "");
+            list.SpectralCalculation(sum);
+            Assert.True(Spectra.InkPixels(list.MakeCalcImage(800, 600, sum)) > 2000);
+            list.ApplyChanges(0);
+            Assert.Equal(1040.0, (list[0] as DataQL).GetIntensity(WaveTypes.Raw, Spectra.FeKa), 6);
+
+            sum.SectrumPath = "sum.stx";
+            list.SaveSpectrumCalculation(sum);
+            string root = list[0].DataFile.FilePath.Split('\\')[0];
+            Assert.Single(Directory.GetFiles(Path.GetDirectoryName(root), Path.GetFileName(root) + "*sum_stx"));
+        }
+
+        [Fact]
+        public void SpectralCalculation_RefusesWrongExpressionsAndReportsDivisionByZero()
+        {
+            DataQLList list = MeasuredList();
+            foreach (string expression in new[] { "", "P1 + P3", "P1 / (P2 - P2)" })
+            {
+                bool done = true;
+                Assert.Equal(1, MessageBoxes(() => done = list.SpectralCalculation(CalcProps(CalculationTypes.UserDefined, expression))));
+                Assert.False(done);
+            }
+        }
+
+        [Fact]
+        public void MakeQNMeasureProp_AndSetDefaultSort()
+        {
+            DataQLList list = MeasuredList();
+            DataQL lif = list[0] as DataQL;
+            PeakListProp fe = lif.PeakList.Single(p => p.PeakName == "Fe Ka");
+            QNMeasureProp measure = QLDataListProp.MakeQNMeasureProp(lif, fe);
+            Assert.Equal(Element.Fe, measure.Element);
+            Assert.Equal("LiF/CH1", measure.CrystalName);
+            Assert.Equal(fe.NetIntensity, measure.Intensity);
+            Assert.Equal(1800 * 20 * 0.1, measure.StdIntensity, 6);
+
+            QLDataListProp props = Props(list);
+            props.QNProcess.Calculation.Intensity = QNIntensityType.NMeas;
+            props.QNProcess.Calculation.SortOrderByDesc = true;
+            props.SetDefaultSort();
+            Assert.Equal(QNIntensityType.PeakValue, props.QNProcess.Calculation.Intensity);
+            Assert.Equal(QNCalResultSortKey.ByElement, props.QNProcess.Calculation.SortKey);
+            Assert.False(props.QNProcess.Calculation.SortOrderByDesc);
+            Assert.False(props.QNProcess.Calculation.AdditionalInfo);
+        }
+
+        private static SpectralCalcProp CalcProps(CalculationTypes mode, string expression)
+        {
+            SpectralCalcProp props = new SpectralCalcProp();
+            props.CalcMode = mode;
+            props.UserDefinedRE = expression;
+            props.AxisUnit = "counts";
+            foreach (string item in new[] { "P1", "P2", "Result" })
+            {
+                SpectrumDataProp data = new SpectrumDataProp();
+                data.CalculationItem = item;
+                data.DisplayItem = true;
+                props.SpectrumData.Add(data);
+            }
+            return props;
+        }
+    }
+}
