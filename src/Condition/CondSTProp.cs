@@ -7,7 +7,7 @@ namespace Calvetix.XB.Epma.Condition
     /// Condition of a spectrum (ST) data file
     /// </summary>
     [PropsClass]
-    public class CondSTProp : PropsBase
+    public class CondSTProp : CondMeasureProp
     {
         #region Constructor
         /// <summary>
@@ -24,7 +24,7 @@ namespace Calvetix.XB.Epma.Condition
         /// Items
         /// </summary>
         [PropsEnum]
-        public enum Item
+        public new enum Item
         {
             [PropItem(typeof(CondBeamProp))]
             Beam,
@@ -46,102 +46,14 @@ namespace Calvetix.XB.Epma.Condition
             PositionCondition,
             [PropItem(typeof(bool))]
             StopAtPositions,
-            [PropItem(typeof(bool))]
-            TimeMode,
             [PropList(typeof(XRayProp))]
             XRays,
+            [PropItem(typeof(bool))]
+            TimeMode,
         }
         #endregion
 
         #region Properties
-        /// <summary>
-        /// Electron beam
-        /// </summary>
-        public CondBeamProp Beam
-        {
-            get { return (CondBeamProp)base[Item.Beam]; }
-            set { base[Item.Beam] = value; }
-        }
-
-        /// <summary>
-        /// Correct the beam current drift
-        /// </summary>
-        public bool BeamMonitor
-        {
-            get { return (bool)base[Item.BeamMonitor]; }
-            set { base[Item.BeamMonitor] = value; }
-        }
-
-        /// <summary>
-        /// Channel crystals of each sequence
-        /// </summary>
-        public PropsList<CondMeasureSeqProp> Sequences
-        {
-            get { return (PropsList<CondMeasureSeqProp>)base[Item.Sequences]; }
-        }
-
-        /// <summary>
-        /// Stage positions
-        /// </summary>
-        public PropsList<CondPositionProp> Positions
-        {
-            get { return (PropsList<CondPositionProp>)base[Item.Positions]; }
-        }
-
-        /// <summary>
-        /// Run the sequences automatically
-        /// </summary>
-        public bool AutoSequence
-        {
-            get { return (bool)base[Item.AutoSequence]; }
-            set { base[Item.AutoSequence] = value; }
-        }
-
-        /// <summary>
-        /// File property
-        /// </summary>
-        public string FileProperty
-        {
-            get { return (string)base[Item.FileProperty]; }
-            set { base[Item.FileProperty] = value; }
-        }
-
-        /// <summary>
-        /// Take an image at each position
-        /// </summary>
-        public bool GetPositionImage
-        {
-            get { return (bool)base[Item.GetPositionImage]; }
-            set { base[Item.GetPositionImage] = value; }
-        }
-
-        /// <summary>
-        /// Positions set by hand
-        /// </summary>
-        public bool ManualPosition
-        {
-            get { return (bool)base[Item.ManualPosition]; }
-            set { base[Item.ManualPosition] = value; }
-        }
-
-        /// <summary>
-        /// Position condition
-        /// </summary>
-        public string PositionCondition
-        {
-            get { return (string)base[Item.PositionCondition]; }
-            set { base[Item.PositionCondition] = value; }
-        }
-
-        /// <summary>
-        /// Stop at each position
-        /// </summary>
-        public bool StopAtPositions
-        {
-            get { return (bool)base[Item.StopAtPositions]; }
-            set { base[Item.StopAtPositions] = value; }
-        }
-
         /// <summary>
         /// Time mode
         /// </summary>
@@ -149,14 +61,6 @@ namespace Calvetix.XB.Epma.Condition
         {
             get { return (bool)base[Item.TimeMode]; }
             set { base[Item.TimeMode] = value; }
-        }
-
-        /// <summary>
-        /// Analysis lines
-        /// </summary>
-        public PropsList<XRayProp> XRays
-        {
-            get { return (PropsList<XRayProp>)base[Item.XRays]; }
         }
         #endregion
     }

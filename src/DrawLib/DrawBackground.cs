@@ -5,60 +5,25 @@ namespace Calvetix.XB.Epma.DrawLib
     /// <summary>
     /// Fills a rectangle (e.g. the plot area) with one colour
     /// </summary>
-    public class DrawBackground
+    public class DrawBackground : DrawArea
     {
-        #region Fields
-        private PointF origin;
-        private int areaWidth;
-        private int areaHeight;
-        private Color color = Color.White;
-        #endregion
-
-        #region Setters
         /// <summary>
-        /// Fill colour
+        /// Constructor (white until a colour is set)
         /// </summary>
-        public void SetColor(Color c)
+        public DrawBackground()
+            : base(Color.White)
         {
-            color = c;
         }
 
         /// <summary>
-        /// Top-left corner [px]
+        /// Fills the rectangle
         /// </summary>
-        public void SetOrigin(PointF p)
-        {
-            origin = p;
-        }
-
-        /// <summary>
-        /// Width [px]
-        /// </summary>
-        public void SetWidth(int w)
-        {
-            areaWidth = w;
-        }
-
-        /// <summary>
-        /// Height [px]
-        /// </summary>
-        public void SetHeight(int h)
-        {
-            areaHeight = h;
-        }
-        #endregion
-
-        #region Drawing
-        /// <summary>
-        /// Fills the rectangle (width and height of the canvas are not needed)
-        /// </summary>
-        public void Draw(Graphics g, int width, int height)
+        public override void Draw(Graphics g, int width, int height)
         {
             using (SolidBrush brush = new SolidBrush(color))
             {
                 g.FillRectangle(brush, origin.X, origin.Y, areaWidth, areaHeight);
             }
         }
-        #endregion
     }
 }

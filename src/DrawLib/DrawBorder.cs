@@ -5,60 +5,25 @@ namespace Calvetix.XB.Epma.DrawLib
     /// <summary>
     /// Outlines a rectangle (e.g. the plot area) with a 1 px line
     /// </summary>
-    public class DrawBorder
+    public class DrawBorder : DrawArea
     {
-        #region Fields
-        private PointF origin;
-        private int areaWidth;
-        private int areaHeight;
-        private Color color = Color.Black;
-        #endregion
-
-        #region Setters
         /// <summary>
-        /// Line colour
+        /// Constructor (black until a colour is set)
         /// </summary>
-        public void SetColor(Color c)
+        public DrawBorder()
+            : base(Color.Black)
         {
-            color = c;
         }
 
         /// <summary>
-        /// Top-left corner [px]
+        /// Draws the outline
         /// </summary>
-        public void SetOrigin(PointF p)
-        {
-            origin = p;
-        }
-
-        /// <summary>
-        /// Width [px]
-        /// </summary>
-        public void SetWidth(int w)
-        {
-            areaWidth = w;
-        }
-
-        /// <summary>
-        /// Height [px]
-        /// </summary>
-        public void SetHeight(int h)
-        {
-            areaHeight = h;
-        }
-        #endregion
-
-        #region Drawing
-        /// <summary>
-        /// Draws the outline (width and height of the canvas are not needed)
-        /// </summary>
-        public void Draw(Graphics g, int width, int height)
+        public override void Draw(Graphics g, int width, int height)
         {
             using (Pen pen = new Pen(color))
             {
                 g.DrawRectangle(pen, origin.X, origin.Y, areaWidth, areaHeight);
             }
         }
-        #endregion
     }
 }

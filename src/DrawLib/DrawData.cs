@@ -12,12 +12,9 @@ namespace Calvetix.XB.Epma.DrawLib
     /// a measurement condition range is set (xMaxCond differs from xMinCond), to the pixels of that range as well.
     /// Points that are not finite break the line.
     /// </summary>
-    public class DrawData
+    public class DrawData : DrawArea
     {
         #region Fields
-        private PointF origin;
-        private int areaWidth;
-        private int areaHeight;
         private double[] xValues;
         private double[] yValues;
         private double xMin;
@@ -27,21 +24,22 @@ namespace Calvetix.XB.Epma.DrawLib
         private double yMin;
         private double yMax;
         private double shift;
-        private Color color = Color.Black;
         private LineStyle lineStyle = LineStyle.Solid;
         private float lineWidth = 1f;
         private DrawDirection direction = DrawDirection.NORMAL;
         #endregion
 
-        #region Setters
+        #region Constructor
         /// <summary>
-        /// Line colour
+        /// Constructor (black until a colour is set)
         /// </summary>
-        public void SetColor(Color c)
+        public DrawData()
+            : base(Color.Black)
         {
-            color = c;
         }
+        #endregion
 
+        #region Setters
         /// <summary>
         /// Line style (same order as DashStyle)
         /// </summary>
@@ -64,30 +62,6 @@ namespace Calvetix.XB.Epma.DrawLib
         public void SetDirection(DrawDirection d)
         {
             direction = d;
-        }
-
-        /// <summary>
-        /// Top-left corner of the plot area [px]
-        /// </summary>
-        public void SetOrigin(PointF p)
-        {
-            origin = p;
-        }
-
-        /// <summary>
-        /// Width of the plot area [px]
-        /// </summary>
-        public void SetWidth(int w)
-        {
-            areaWidth = w;
-        }
-
-        /// <summary>
-        /// Height of the plot area [px]
-        /// </summary>
-        public void SetHeight(int h)
-        {
-            areaHeight = h;
         }
 
         /// <summary>
@@ -177,7 +151,7 @@ namespace Calvetix.XB.Epma.DrawLib
         /// <summary>
         /// Draws the polyline (width and height of the canvas are not needed)
         /// </summary>
-        public void Draw(Graphics g, int width, int height)
+        public override void Draw(Graphics g, int width, int height)
         {
             if (xValues == null || yValues == null)
             {
