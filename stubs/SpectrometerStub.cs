@@ -14,6 +14,12 @@ namespace Calvetix.XB.Epma.Stubs
     public class SpectrometerStub
     {
         #region Fields
+        /// <summary>Background counts per point and integral</summary>
+        private const double Background = 20;
+
+        /// <summary>Set beam current [µA]: the counts are those at this current, and the current a scan starts at</summary>
+        private const double SetCurrent = 0.02;
+
         private readonly List<double[]> lines = new List<double[]>();
         private readonly Random random;
         private readonly double[] wavelengths;
@@ -32,10 +38,7 @@ namespace Calvetix.XB.Epma.Stubs
                 wavelengths[i] = startWL - i * pitch;
             }
             random = new Random(seed);
-            Background = 20;
-            SetCurrent = 0.02;
-            StartCurrent = 0.02;
-            EndCurrent = 0.02;
+            EndCurrent = SetCurrent;
             Noise = true;
         }
         #endregion
@@ -46,15 +49,6 @@ namespace Calvetix.XB.Epma.Stubs
         {
             get { return wavelengths.Length; }
         }
-
-        /// <summary>Background counts per point and integral</summary>
-        public double Background { get; set; }
-
-        /// <summary>Set beam current [µA]: the counts are those at this current</summary>
-        public double SetCurrent { get; set; }
-
-        /// <summary>Beam current at the start of a scan [µA]</summary>
-        public double StartCurrent { get; set; }
 
         /// <summary>Beam current at the end of a scan [µA]</summary>
         public double EndCurrent { get; set; }
@@ -84,7 +78,7 @@ namespace Calvetix.XB.Epma.Stubs
                 for (int i = 0; i < count; i++)
                 {
                     int index = start + i;
-                    double current = StartCurrent + (EndCurrent - StartCurrent) * index / Math.Max(1, wavelengths.Length - 1);
+                    double current = SetCurrent + (EndCurrent - SetCurrent) * index / Math.Max(1, wavelengths.Length - 1);
                     packet.WaveLength[i] = wavelengths[index];
                     packet.FstXray[i] = Counts(wavelengths[index]) * current / SetCurrent;
                 }
@@ -97,7 +91,7 @@ namespace Calvetix.XB.Epma.Stubs
         /// </summary>
         public DComSamplingCurrent SampleCurrent()
         {
-            return new DComSamplingCurrent { StartBC = StartCurrent, EndBC = EndCurrent };
+            return new DComSamplingCurrent { StartBC = SetCurrent, EndBC = EndCurrent };
         }
 
         private double Counts(double wavelength)

@@ -3,7 +3,7 @@ using Calvetix.XB.Epma.Base;
 namespace Calvetix.XB.Epma.Condition
 {
     /// <summary>
-    /// A stage position
+    /// A stage position of a measurement condition (its coordinates are the stage controller's)
     /// </summary>
     [PropsClass]
     public class CondPositionProp : PropsBase
@@ -25,41 +25,6 @@ namespace Calvetix.XB.Epma.Condition
         [PropsEnum]
         public enum Item
         {
-            [PropItem(typeof(double))]
-            X,
-            [PropItem(typeof(double))]
-            Y,
-            [PropItem(typeof(double))]
-            Z,
-        }
-        #endregion
-
-        #region Properties
-        /// <summary>
-        /// X [mm]
-        /// </summary>
-        public double X
-        {
-            get { return (double)base[Item.X]; }
-            set { base[Item.X] = value; }
-        }
-
-        /// <summary>
-        /// Y [mm]
-        /// </summary>
-        public double Y
-        {
-            get { return (double)base[Item.Y]; }
-            set { base[Item.Y] = value; }
-        }
-
-        /// <summary>
-        /// Z [mm]
-        /// </summary>
-        public double Z
-        {
-            get { return (double)base[Item.Z]; }
-            set { base[Item.Z] = value; }
         }
         #endregion
     }
