@@ -21,9 +21,9 @@ namespace Calvetix.XB.Epma.MathLib
             public int HWLPos;
             /// <summary>Index nearest to the half height on the right (higher index) side</summary>
             public int HWRPos;
-            /// <summary>Background point on the lower index side</summary>
+            /// <summary>Background point on the higher index side (the scan end, the shorter wavelength)</summary>
             public int BGMinusPos;
-            /// <summary>Background point on the higher index side</summary>
+            /// <summary>Background point on the lower index side (the scan start, the longer wavelength)</summary>
             public int BGPlusPos;
             /// <summary>Background intensity under the peak maximum</summary>
             public double dBgInt;
@@ -150,7 +150,8 @@ namespace Calvetix.XB.Epma.MathLib
         /// Peak search. A candidate is a point of <paramref name="data"/> that is the maximum of the
         /// +-range/2 points around it (strictly above the points before it); candidates closer than range/2
         /// to an end are not reported. Its background points are the minima of <paramref name="data2"/> within
-        /// bgSearchRange points on each side, the background under the peak is the straight line between them.
+        /// bgSearchRange points on each side (BG+ before it, at the longer wavelength; BG- after it), the
+        /// background under the peak is the straight line between them.
         /// Rule: a peak is reported when its net height h = data2[peak] - background satisfies
         /// h &gt; 3 sqrt(background) (counting statistics) and h &gt;= hmax * 10^(-3 (1 - sensitivity)),
         /// hmax being the largest such height: sensitivity 1 keeps only the largest peak, 0.5 keeps peaks down
@@ -179,9 +180,9 @@ namespace Calvetix.XB.Epma.MathLib
                 }
                 PeakSearchData1600 peak = new PeakSearchData1600();
                 peak.PeakPos = p;
-                peak.BGMinusPos = ArgMin(data2, Math.Max(0, p - bgRange), p);
-                peak.BGPlusPos = ArgMin(data2, p, Math.Min(n - 1, p + bgRange));
-                int left = peak.BGMinusPos, right = peak.BGPlusPos;
+                peak.BGPlusPos = ArgMin(data2, Math.Max(0, p - bgRange), p);
+                peak.BGMinusPos = ArgMin(data2, p, Math.Min(n - 1, p + bgRange));
+                int left = peak.BGPlusPos, right = peak.BGMinusPos;
                 peak.dBgInt = right == left ? data2[left] : data2[left] + (data2[right] - data2[left]) * (p - left) / (right - left);
 
                 double height = data2[p] - peak.dBgInt;

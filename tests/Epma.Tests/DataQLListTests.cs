@@ -134,6 +134,7 @@ namespace Epma.Tests
             Props(list).MultiDispSettings.MultiDisplay.Horz = 4;
             list.SaveListProps(file, file.FilePath);
             Assert.Equal(new List<Element> { Element.Cr, Element.Fe, Element.Fe, Element.Ca }, (file.Condition as CondQLProp).XRays.Select(x => x.Element).ToList());
+            Assert.All((file.Condition as CondQLProp).XRays, x => Assert.True(x.PKSearchWLMax.RawValue > x.PKSearchWLMin.RawValue));
             Assert.Equal(3, file.Props.Elements.Count);
 
             DataQLList loaded = new DataQLList();

@@ -89,7 +89,7 @@ namespace Epma.Tests
                 Assert.Equal(centers[k], peak.PeakPos);
                 Assert.True(Math.Abs(centers[k] - fwhm[k] / 2 - peak.HWLPos) <= 1.0);
                 Assert.True(Math.Abs(centers[k] + fwhm[k] / 2 - peak.HWRPos) <= 1.0);
-                Assert.True(peak.BGMinusPos < peak.HWLPos && peak.BGPlusPos > peak.HWRPos);
+                Assert.True(peak.BGPlusPos < peak.HWLPos && peak.BGMinusPos > peak.HWRPos);
                 Assert.Equal(100.0 + 0.1 * centers[k], peak.dBgInt, 0);
             }
 
