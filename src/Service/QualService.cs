@@ -52,7 +52,8 @@ namespace Calvetix.XB.Epma.Service
             })
             .ToList();
 
-        private readonly Dictionary<CrystalType, List<FoundPeak>> found = new Dictionary<CrystalType, List<FoundPeak>>();
+        private readonly List<KeyValuePair<CrystalType, List<FoundPeak>>> found = new List<KeyValuePair<CrystalType, List<FoundPeak>>>();
+        private readonly Dictionary<CrystalType, int> handedOut = new Dictionary<CrystalType, int>();
         private double precision;
         #endregion
 
@@ -68,15 +69,15 @@ namespace Calvetix.XB.Epma.Service
         }
 
         /// <summary>
-        /// Adds the peaks found in the spectrum of a crystal
+        /// Adds the peaks found in the spectrum of a crystal (the spectra of one crystal type in the order added)
         /// </summary>
         public void AddFoundPeaks(CrystalType crystal, double[] wavelength, double[] intensity, List<WaveformLib.PeakSearchData1600> foundPeaks)
         {
-            found[crystal] = foundPeaks.ConvertAll(peak => new FoundPeak
+            found.Add(new KeyValuePair<CrystalType, List<FoundPeak>>(crystal, foundPeaks.ConvertAll(peak => new FoundPeak
             {
                 Wavelength = wavelength[peak.PeakPos],
                 Tolerance = precision / 10 * Math.Abs(wavelength[peak.HWLPos] - wavelength[peak.HWRPos]),
-            });
+            })));
         }
 
         /// <summary>
@@ -84,7 +85,8 @@ namespace Calvetix.XB.Epma.Service
         /// </summary>
         public bool Identify()
         {
-            foreach (FoundPeak peak in found.Values.SelectMany(peaks => peaks))
+            handedOut.Clear();
+            foreach (FoundPeak peak in found.SelectMany(entry => entry.Value))
             {
                 peak.Line = lines.Where(line => Math.Abs(line.Wavelength - peak.Wavelength) <= peak.Tolerance)
                     .OrderBy(line => Math.Abs(line.Wavelength - peak.Wavelength))
@@ -94,17 +96,20 @@ namespace Calvetix.XB.Epma.Service
         }
 
         /// <summary>
-        /// The lines the peaks of a crystal were identified as (null: not identified) and their classes,
-        /// in the order of the peaks added
+        /// The lines the peaks of the next spectrum of a crystal type were identified as (null: not identified)
+        /// and their classes, in the order of the peaks added
         /// </summary>
         public void GetIdentifiedPeaks(CrystalType crystal, ref List<PeakProp> peaks, ref List<int> classes)
         {
-            List<FoundPeak> crystalPeaks;
-            if (!found.TryGetValue(crystal, out crystalPeaks))
+            int count;
+            handedOut.TryGetValue(crystal, out count);
+            List<FoundPeak> crystalPeaks = found.Where(entry => entry.Key == crystal).Select(entry => entry.Value).Skip(count).FirstOrDefault();
+            if (crystalPeaks == null)
             {
                 return;
             }
-            List<Line> identified = found.Values.SelectMany(list => list).Where(peak => peak.Line != null).Select(peak => peak.Line).ToList();
+            handedOut[crystal] = count + 1;
+            List<Line> identified = found.SelectMany(entry => entry.Value).Where(peak => peak.Line != null).Select(peak => peak.Line).ToList();
             foreach (FoundPeak peak in crystalPeaks)
             {
                 if (peak.Line == null)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using Calvetix.XB.Epma.Base;
 using Calvetix.XB.Epma.Condition;
 using Calvetix.XB.Epma.Data;
 using Calvetix.XB.Epma.Data.QLProps;
@@ -100,6 +101,40 @@ namespace Epma.Tests
             Assert.Equal(100, qn.Results.Sum(r => r.WeightRatioNorm), 6);
             QNResultProp fe = qn.Results.Single(r => r.Element == Element.Fe);
             Assert.Equal(1000 / (1800 * 20 * 0.1), fe.KRatio, 2);
+
+            // two spectra of one crystal type (LiF in sequences 1 and 2) keep their own peaks
+            CondQLProp twoLiF = Spectra.Condition();
+            twoLiF.Crystals[0].EndWL = new Wavelength(1.8, WavelengthUnit.AA);
+            CondQLCrystalProp shortLiF = twoLiF.Crystals[1];
+            shortLiF.Channel = 1;
+            shortLiF.Name = "LiF";
+            shortLiF.Type = CrystalType.LiF;
+            shortLiF.StartWL = new Wavelength(1.8, WavelengthUnit.AA);
+            shortLiF.EndWL = new Wavelength(1.3, WavelengthUnit.AA);
+            shortLiF.PitchWL = new Wavelength(0.002, WavelengthUnit.AA);
+            twoLiF.Sequences[0][CondMeasureSeqProp.Item.Channel2] = -1;
+            CondMeasureSeqProp sequence2 = (CondMeasureSeqProp)PropsBase.Clone(twoLiF.Sequences[0]);
+            sequence2[CondMeasureSeqProp.Item.Channel1] = 1;
+            twoLiF.Sequences.Add(sequence2);
+            DataFile file = Spectra.File(twoLiF);
+            DataQL first = new DataQL();
+            DataQL second = new DataQL();
+            file.Add(first, 1, 1);
+            file.Add(second, 2, 1);
+            DataQLList twoList = new DataQLList();
+            twoList.Add(file);
+            twoList.OnMeasureBegin(file);
+            SpectrometerStub firstStub = new SpectrometerStub(2.4, 1.8, 0.002, 1);
+            firstStub.AddLine(Spectra.CrKa, 300, 0.014);
+            firstStub.AddLine(Spectra.FeKa, 1000, 0.012);
+            Measure(first, firstStub);
+            SpectrometerStub secondStub = new SpectrometerStub(1.8, 1.3, 0.002, 2);
+            secondStub.AddLine(1.6579, 800, 0.012);
+            Measure(second, secondStub);
+            twoList.OnMeasureEnd(file);
+            Assert.Equal(new[] { "Cr Ka", "Fe Ka" }, first.PeakList.Select(p => p.PeakName));
+            Assert.Equal("Ni Ka", second.PeakList.Single().PeakName);
+            Assert.Equal(new List<Element> { Element.Cr, Element.Fe, Element.Ni }, Props(twoList).QNProcess.Results.Select(r => r.Element).ToList());
         }
 
         [Fact]
