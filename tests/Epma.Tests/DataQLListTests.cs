@@ -23,19 +23,26 @@ namespace Epma.Tests
         /// <summary>A list over a file with LiF (Fe Ka, Fe Kb, Cr Ka) and PET (Ca Ka), measured</summary>
         private static DataQLList MeasuredList(CondQLProp condition = null)
         {
-            DataFile file = Spectra.File(condition ?? Spectra.Condition());
             DataQL lif = new DataQL();
             DataQL pet = new DataQL();
-            file.Add(lif, 1, 1);
-            file.Add(pet, 1, 2);
-            DataQLList list = new DataQLList();
-            list.Add(file);
-            list.OnMeasureBegin(file);
+            DataQLList list = BegunList(condition ?? Spectra.Condition(), lif, pet, 1, 2);
             SpectrometerStub lifStub = Spectra.Stub(1);
             lifStub.AddLine(1.7566, 300, 0.012);
             Measure(lif, lifStub);
             Measure(pet, Spectra.Stub(2));
-            list.OnMeasureEnd(file);
+            list.OnMeasureEnd(list.DataFileList[0]);
+            return list;
+        }
+
+        /// <summary>A list over a new file of the condition: the first spectrum on sequence 1, channel 1, the second as given; measurement begun</summary>
+        private static DataQLList BegunList(CondQLProp condition, DataQL first, DataQL second, int secondSequence, int secondChannel)
+        {
+            DataFile file = Spectra.File(condition);
+            file.Add(first, 1, 1);
+            file.Add(second, secondSequence, secondChannel);
+            DataQLList list = new DataQLList();
+            list.Add(file);
+            list.OnMeasureBegin(file);
             return list;
         }
 
@@ -116,14 +123,9 @@ namespace Epma.Tests
             CondMeasureSeqProp sequence2 = (CondMeasureSeqProp)PropsBase.Clone(twoLiF.Sequences[0]);
             sequence2[CondMeasureSeqProp.Item.Channel1] = 1;
             twoLiF.Sequences.Add(sequence2);
-            DataFile file = Spectra.File(twoLiF);
             DataQL first = new DataQL();
             DataQL second = new DataQL();
-            file.Add(first, 1, 1);
-            file.Add(second, 2, 1);
-            DataQLList twoList = new DataQLList();
-            twoList.Add(file);
-            twoList.OnMeasureBegin(file);
+            DataQLList twoList = BegunList(twoLiF, first, second, 2, 1);
             SpectrometerStub firstStub = new SpectrometerStub(2.4, 1.8, 0.002, 1);
             firstStub.AddLine(Spectra.CrKa, 300, 0.014);
             firstStub.AddLine(Spectra.FeKa, 1000, 0.012);
@@ -131,7 +133,7 @@ namespace Epma.Tests
             SpectrometerStub secondStub = new SpectrometerStub(1.8, 1.3, 0.002, 2);
             secondStub.AddLine(1.6579, 800, 0.012);
             Measure(second, secondStub);
-            twoList.OnMeasureEnd(file);
+            twoList.OnMeasureEnd(twoList.DataFileList[0]);
             Assert.Equal(new[] { "Cr Ka", "Fe Ka" }, first.PeakList.Select(p => p.PeakName));
             Assert.Equal("Ni Ka", second.PeakList.Single().PeakName);
             Assert.Equal(new List<Element> { Element.Cr, Element.Fe, Element.Ni }, Props(twoList).QNProcess.Results.Select(r => r.Element).ToList());
@@ -142,18 +144,13 @@ namespace Epma.Tests
         {
             CondQLProp condition = Spectra.Condition();
             condition.Crystals[0].Identification = false;
-            DataFile file = Spectra.File(condition);
             DataQL lif = new DataQL();
             DataQL pet = new DataQL();
-            file.Add(lif, 1, 1);
-            file.Add(pet, 1, 2);
-            DataQLList list = new DataQLList();
-            list.Add(file);
-            list.OnMeasureBegin(file);
+            DataQLList list = BegunList(condition, lif, pet, 1, 2);
             Measure(lif, Spectra.Stub(1));
             pet.OnMeasureBegin();
             pet.OnMeasureEnd();
-            list.OnMeasureEnd(file);
+            list.OnMeasureEnd(list.DataFileList[0]);
 
             Assert.Equal(2, lif.PeakList.Count);
             Assert.All(lif.PeakList, peak => Assert.Equal(string.Empty, peak.PeakName));
