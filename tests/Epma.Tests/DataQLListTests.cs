@@ -114,7 +114,6 @@ namespace Epma.Tests
             twoLiF.Crystals[0].EndWL = new Wavelength(1.8, WavelengthUnit.AA);
             CondQLCrystalProp shortLiF = twoLiF.Crystals[1];
             shortLiF.Channel = 1;
-            shortLiF.Name = "LiF";
             shortLiF.Type = CrystalType.LiF;
             shortLiF.StartWL = new Wavelength(1.8, WavelengthUnit.AA);
             shortLiF.EndWL = new Wavelength(1.3, WavelengthUnit.AA);
