@@ -2,11 +2,14 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Linq;
 using Calvetix.XB.Epma.Base;
 using Calvetix.XB.Epma.Condition;
 using Calvetix.XB.Epma.Data;
 using Calvetix.XB.Epma.Data.QLProps;
+using Calvetix.XB.Epma.DrawLib;
 using Calvetix.XB.Epma.MathLib;
 using Calvetix.XB.Epma.Props;
 using Calvetix.XB.Epma.Service;
@@ -110,6 +113,13 @@ namespace Epma.Tests
             Assert.Equal(2, other.PeakList.Count);
             Assert.Equal(2, Props(other).QLProcess.Peakpos.Count);
             Assert.Equal(Color.Teal, Props(other).Spectrum.SpectrumLineColor);
+
+            // a raw-data file that holds anything but raw data is not read into objects
+            using (FileStream stream = File.Create(folder + "\\rawdata"))
+            {
+                new BinaryFormatter().Serialize(stream, new List<string> { "LiF" });
+            }
+            Assert.Throws<SerializationException>(() => new DataQL().Load(folder));
         }
 
         [Fact]
@@ -324,6 +334,13 @@ namespace Epma.Tests
 
             DataQL unlisted = Spectra.Measure(Spectra.File(Spectra.Condition("LiFH")), 1, Spectra.Stub(1));
             Assert.Equal(unlisted.GetIntensityArray(WaveformType.SRAW, "LiFH"), unlisted.GetIntensityArray(WaveformType.HSP, "LiFH"));
+            // drawing it in cps on a log scale leaves the measured counts as they are
+            double[] counts = (double[])unlisted.GetIntensityArray(WaveformType.SRAW, "LiFH").Clone();
+            DrawParams cps = ViewListParams(unlisted);
+            cps.IntUnit = IntensityType.cps.ToString();
+            cps.ScaleType = IntensityScaleTypes.LOG;
+            unlisted.MakeImage(600, 400, cps);
+            Assert.Equal(counts, unlisted.GetIntensityArray(WaveformType.SRAW, "LiFH"));
             Assert.Equal(20, Props(unlisted).QLProcess.PeakSearch.BGSearchRange);
 
             DataQL data = Spectra.MeasuredLiF();

@@ -160,7 +160,7 @@ namespace Calvetix.XB.Epma.Data
 
             if (SmoothingIndex == -1)
             {
-                return rawdata.Intensity;
+                return (double[])rawdata.Intensity.Clone();
             }
 
             switch (type)
@@ -2519,6 +2519,7 @@ namespace Calvetix.XB.Epma.Data
             using (Stream stream = new FileStream(DataFolderPath + "\\" + name, FileMode.Open, FileAccess.Read, FileShare.None))
             {
                 BinaryFormatter format = new BinaryFormatter();
+                format.Binder = new RawdataBinder();
                 return (Rawdata)format.Deserialize(stream);
             }
         }
