@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Calvetix.XB.Epma.Base;
 using Calvetix.XB.Epma.Condition;
@@ -202,6 +204,26 @@ namespace Epma.Tests
         }
 
         [Fact]
+        public void MultiDisplay_CommonXAxis_ShowsTheXValuesUnderTheBottomGraphOfEachColumn()
+        {
+            DataQLList list = MeasuredList();
+            MultiDisplaySettingsProp display = Props(list).MultiDispSettings;
+            display.Type = false;
+            display.MultiDisplay.Type = WaveDisplayType.Display;
+            display.MultiDisplay.CommonXAxis = true;
+            display.MultiDisplay.Vert = 3;
+            display.MultiDisplay.Horz = 3;
+            display.SpectrumDisp.RemoveAt(1);
+            for (int i = 0; i < 8; i++)
+            {
+                display.SpectrumDisp.Add(PropsBase.Clone(display.SpectrumDisp[0]) as SpectrumDispProp);
+            }
+            MemoryStream image = list.MakeImage(900, 600, display);
+            int[] bottoms = Enumerable.Range(0, 3).Select(column => Spectra.InkPixels(image, new Rectangle(column * 300, 510, 300, 90))).ToArray();
+            Assert.True(bottoms.Max() - bottoms.Min() < 100, string.Join(", ", bottoms));
+        }
+
+        [Fact]
         public void Reports_OfferTheMultiGraphAndEachSpectrum_WithTheOptionalTables()
         {
             DataQLList list = MeasuredList();
@@ -231,6 +253,13 @@ namespace Epma.Tests
             options.OptionDisplay1.Class2Elements = "Ca Cr";
             options.OptionDisplay1.QuantitizeHeader = "No.  Element  K-ratio  Wt%";
             Assert.True(Spectra.InkPixels(list.MakeImage(types[0], 800, 600)) > plain + 500);
+
+            // beside the tiles, a class label wider than the option column still lets its elements be drawn
+            options.MultiDisplay.Type = WaveDisplayType.Display;
+            options.OptionDisplay1.Class1Elements = "Class 1 (main elements, identified by two lines or more):Fe, Cr";
+            options.OptionDisplay1.Class2Elements = "Class 2:Ca";
+            Task<MemoryStream> tiles = Task.Run(() => list.MakeImage(800, 600, options));
+            Assert.True(tiles.Wait(TimeSpan.FromSeconds(30)));
         }
 
         [Fact]
@@ -264,6 +293,14 @@ namespace Epma.Tests
             list.SaveSpectrumCalculation(sum);
             string root = list[0].DataFile.FilePath.Split('\\')[0];
             Assert.Single(Directory.GetFiles(Path.GetDirectoryName(root), Path.GetFileName(root) + "*sum_stx"));
+
+            // a spectrum left out of the display leaves no gap: the first graph shown stands at the top
+            SpectralCalcProp shown = CalcProps(CalculationTypes.UserDefined, "P1 * 2");
+            shown.SpectrumData[0].DisplayItem = false;
+            shown.SpectrumData[0].CalculationItem = string.Empty;
+            shown.SpectrumData[1].CalculationItem = "P1";
+            Assert.True(list.SpectralCalculation(shown));
+            Assert.True(Spectra.InkPixels(list.MakeCalcImage(800, 600, shown), new Rectangle(0, 0, 800, 280)) > 1000);
         }
 
         [Fact]

@@ -118,15 +118,16 @@ namespace Epma.Tests
             return Measure(File(Condition()), 1, Stub(1));
         }
 
-        /// <summary>Number of pixels of a PNG that are not transparent, white or near white</summary>
-        public static int InkPixels(MemoryStream png)
+        /// <summary>Number of pixels of a PNG (within the area, if one is given) that are not transparent, white or near white</summary>
+        public static int InkPixels(MemoryStream png, Rectangle area = default(Rectangle))
         {
             int count = 0;
             using (Bitmap bitmap = new Bitmap(png))
             {
-                for (int y = 0; y < bitmap.Height; y++)
+                area = area.IsEmpty ? new Rectangle(Point.Empty, bitmap.Size) : area;
+                for (int y = area.Top; y < area.Bottom; y++)
                 {
-                    for (int x = 0; x < bitmap.Width; x++)
+                    for (int x = area.Left; x < area.Right; x++)
                     {
                         Color c = bitmap.GetPixel(x, y);
                         if (c.A > 0 && c.R + c.G + c.B < 600)

@@ -63,7 +63,7 @@ namespace Calvetix.XB.Epma.Data {
                         } else {
                             // 1個目 or 2段目のとき
                             if (graphCount != 0) {
-                                if (graphCount % (multiProp.MultiDisplay.Vert - 1) == 0 || graphCount == multiProp.SpectrumDisp.Count - 1) {
+                                if (dispVert == multiProp.MultiDisplay.Vert - 1 || graphCount == multiProp.SpectrumDisp.Count - 1) {
                                     // 最後尾のとき
                                     drawParams.XValueDisplay = DrawLib.Required.TRUE;
                                 }

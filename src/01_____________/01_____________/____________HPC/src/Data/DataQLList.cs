@@ -1019,7 +1019,7 @@ namespace Calvetix.XB.Epma.Data
 
                                 size = graphics.MeasureString(str, strFont);
                                 int width = base_width + (int)size.Width;
-                                if (disp_width < width)
+                                if (disp_width < width && base_width > 0)
                                 {
                                     graphLocY = graphLocY + strFont.Height + LINEGAP;
                                     base_width = 0;
@@ -2163,7 +2163,7 @@ namespace Calvetix.XB.Epma.Data
                 }
 
                 float dwOriginX = 50.0f; // 50
-                float dwOriginY = defaultFont.Height * 2 + bigHight * i;
+                float dwOriginY = defaultFont.Height * 2 + bigHight * (calculation[i] - 1);
                 if (calculation[i] == 0)
                 {
                     dwOriginY = defaultFont.Height * 2 + bigHight * (iPrivateProfileNumber - 1);
