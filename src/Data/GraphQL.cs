@@ -153,7 +153,7 @@ namespace Calvetix.XB.Epma.Data
                     yPoints[i] = (float)peakInt[i];
                 }
 
-                peakStrings.SetOrigin(new PointF((float)param.Coord.X, (float)param.Coord.Y));
+                peakStrings.SetOrigin(new PointF(param.Coord.X, param.Coord.Y));
                 peakStrings.SetOriginWidthHeight(param.Coord.Width, param.Coord.Height);
 
                 this.peakStrings.SetPeaks(peakNames);

@@ -36,13 +36,11 @@ namespace Calvetix.XB.Epma.Data {
             this.dictLabel = new List<string>();
             this.dictLabelColor = new List<Color>();
 
-            QLProps.MultiDisplaySettingsProp p = new QLProps.MultiDisplaySettingsProp();
-            p = drawProp;
 
             // Get graph size
-            this._originPoints = new PointF[p.SpectrumDisp.Count];
+            this._originPoints = new PointF[drawProp.SpectrumDisp.Count];
 
-            base.SetNewDrawprops(param, p);
+            base.SetNewDrawprops(param, drawProp);
             this.CalcShiftValues();
             this.CalcGraphSize();
             this.Calc3DBoundryPoints();
@@ -163,7 +161,7 @@ namespace Calvetix.XB.Epma.Data {
                     param.LineColor   = multiProp.SpectrumDisp[i].SpectrumLineColor;
                     param.LineStyle   = multiProp.SpectrumDisp[i].SpectrumLineStyle;
                     param.PeakColor   = multiProp.SpectrumDisp[i].PeakLabelColor;
-                    param.PeakFontSize= (float)multiProp.SpectrumDisp[i].PeakLabelFontSize;
+                    param.PeakFontSize= multiProp.SpectrumDisp[i].PeakLabelFontSize;
 
                     param.YMax = multiProp.SpectrumDisp[i].IntensityFS;
                     param.YMin = multiProp.SpectrumDisp[i].IntensityBG;
@@ -196,7 +194,7 @@ namespace Calvetix.XB.Epma.Data {
                         this.dictLabelColor.Add(multiProp.SpectrumDisp[i].SpectrumLineColor);
                     }
                     else {
-                        this.DrawNote(g, (DrawParams)param, note);
+                        this.DrawNote(g, param, note);
                     }
 
                     // ShiftValue
@@ -292,7 +290,7 @@ namespace Calvetix.XB.Epma.Data {
             Font multiDefaultFont;
             if (multiProp.GraphDisplay.GraphFontSize > 0.0)   multiDefaultFont = new Font(this.defaultFont.FontFamily, multiProp.GraphDisplay.GraphFontSize);
             else multiDefaultFont = this.defaultFont;
-            RectangleF rect = new RectangleF(this.graphBoundryPoints[0].X, this.graphBoundryPoints[0].Y + (float)(multiDefaultFont.Height * 2), this.graphBoundryPoints[5].X - this.graphBoundryPoints[0].X, this.graphBottomspace);
+            RectangleF rect = new RectangleF(this.graphBoundryPoints[0].X, this.graphBoundryPoints[0].Y + multiDefaultFont.Height * 2, this.graphBoundryPoints[5].X - this.graphBoundryPoints[0].X, this.graphBottomspace);
             StringFormat format = new StringFormat();
             format.Alignment = StringAlignment.Center;
 

@@ -34,11 +34,9 @@ namespace Calvetix.XB.Epma.Data {
             this.dictLabelColor = new List<Color>();
 
             //  Parallel so there is no overlap
-            QLProps.MultiDisplaySettingsProp p = new QLProps.MultiDisplaySettingsProp();
-            p = drawProp;
-            p.MultiDisplay.OverlapX = 0;
+            drawProp.MultiDisplay.OverlapX = 0;
 
-            base.SetNewDrawprops(param, p);
+            base.SetNewDrawprops(param, drawProp);
 
             this.CalcGraphSize();
             this.CalcBoundryPoints();
@@ -174,7 +172,7 @@ namespace Calvetix.XB.Epma.Data {
                 param.LineColor   = multiProp.SpectrumDisp[i].SpectrumLineColor;
                 param.LineStyle   = multiProp.SpectrumDisp[i].SpectrumLineStyle;
                 param.PeakColor   = multiProp.SpectrumDisp[i].PeakLabelColor;
-                param.PeakFontSize= (float)multiProp.SpectrumDisp[i].PeakLabelFontSize;
+                param.PeakFontSize= multiProp.SpectrumDisp[i].PeakLabelFontSize;
 
                 param.YMax = multiProp.SpectrumDisp[i].IntensityFS;
                 param.YMin = multiProp.SpectrumDisp[i].IntensityBG;
@@ -212,7 +210,7 @@ namespace Calvetix.XB.Epma.Data {
                     this.dictLabelColor.Add(multiProp.SpectrumDisp[i].SpectrumLineColor);
                 }
                 else {
-                    this.DrawNote(g, (DrawParams)param, note);
+                    this.DrawNote(g, param, note);
                 }
 
                 xOffset += this.shiftWidth;
@@ -316,8 +314,7 @@ namespace Calvetix.XB.Epma.Data {
             Font multiDefaultFont;
             if (multiProp.GraphDisplay.GraphFontSize > 0.0)   multiDefaultFont = new Font(this.defaultFont.FontFamily, multiProp.GraphDisplay.GraphFontSize);
             else multiDefaultFont = this.defaultFont;
-            SizeF size = new SizeF();
-            size = g.MeasureString(note, multiDefaultFont);
+            SizeF size = g.MeasureString(note, multiDefaultFont);
             g.DrawString(note, multiDefaultFont, this.myBrush, param.Coord.X + this.nWidth + (int)this.defaultFont.Size, param.Coord.Y + this.nHeight - size.Height / 2);
         }
 

@@ -51,11 +51,11 @@ namespace Calvetix.XB.Epma.Data
             align = Alignment.BOTTOMLEFT;
 
             // 単位
-            DrawLabel drwLabel = new DrawLabel();
-            drwLabel.SetOrigin(new PointF(this.origin.X, this.origin.Y), this.width, this.height);
-            drwLabel.SetFontSize(this.drawParams.FontSize);
-            drwLabel.SetLabel(vLabel, vLabelColor, align, Direction.HORZ);
-            drwLabel.Draw(graphics, this.width, this.height);
+            DrawLabel intensityUnitLabel = new DrawLabel();
+            intensityUnitLabel.SetOrigin(new PointF(this.origin.X, this.origin.Y), this.width, this.height);
+            intensityUnitLabel.SetFontSize(this.drawParams.FontSize);
+            intensityUnitLabel.SetLabel(vLabel, vLabelColor, align, Direction.HORZ);
+            intensityUnitLabel.Draw(graphics, this.width, this.height);
 
             vLabel = new List<string>();
             vLabelColor = new List<Color>();
@@ -66,11 +66,11 @@ namespace Calvetix.XB.Epma.Data
             align = Alignment.TOPRIGHT;
 
             // X軸単位
-            DrawLabel drwLabel1 = new DrawLabel();
-            drwLabel1.SetOrigin(new PointF(this.origin.X, this.origin.Y), this.width, this.height);
-            drwLabel1.SetFontSize(this.drawParams.FontSize);
-            drwLabel1.SetLabel(vLabel, vLabelColor, align, Direction.HORZ);
-            drwLabel1.Draw(graphics, this.width, this.height);
+            DrawLabel wavelengthUnitLabel = new DrawLabel();
+            wavelengthUnitLabel.SetOrigin(new PointF(this.origin.X, this.origin.Y), this.width, this.height);
+            wavelengthUnitLabel.SetFontSize(this.drawParams.FontSize);
+            wavelengthUnitLabel.SetLabel(vLabel, vLabelColor, align, Direction.HORZ);
+            wavelengthUnitLabel.Draw(graphics, this.width, this.height);
         }
     }
 }

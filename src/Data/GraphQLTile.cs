@@ -64,7 +64,7 @@ namespace Calvetix.XB.Epma.Data
             {
                 g.DrawString(note, defaultFont, myBrush, 
                     new PointF(param.Coord.X + nWidth - g.MeasureString(note, defaultFont).Width, 
-                    (float)(bLower ? param.Coord.Y + 1 : param.Coord.Y - defaultFont.Height - 1)));
+                    bLower ? param.Coord.Y + 1 : param.Coord.Y - defaultFont.Height - 1));
             }
             else
             {
@@ -291,13 +291,11 @@ namespace Calvetix.XB.Epma.Data
 
             if (multiProp.CommonSetting.UnitY == Types.IntensityType.CPS)
             {
-                double val = param.YMax;
                 if ((dataList[multiIndex] as DataQL).DwellTime() > 0.000000100)
                 {
                     param.YMin = param.YMin / (dataList[multiIndex] as DataQL).DwellTime();
                 }
-                val = param.YMax / (dataList[multiIndex] as DataQL).DwellTime();
-                param.YMax = val;
+                param.YMax = param.YMax / (dataList[multiIndex] as DataQL).DwellTime();
             }
             if (multiProp.CommonSetting.Log)
             {
@@ -411,13 +409,13 @@ namespace Calvetix.XB.Epma.Data
         protected virtual void DrawIntensityUnitLabel(Graphics g)
         {
             System.Drawing.Drawing2D.GraphicsState gstate = g.Save();
-            SizeF size2 = g.MeasureString(this.intensityLable, defaultFont);
+            SizeF labelSize = g.MeasureString(this.intensityLable, defaultFont);
             g.TranslateTransform(
                 this.origin.X + (int)defaultFont.Size,
-                this.origin.Y + this.graphTitleLayout.Y * 2.0f + size2.Width);
+                this.origin.Y + this.graphTitleLayout.Y * 2.0f + labelSize.Width);
             g.RotateTransform(270.0f);
             myBrush.Color = multiProp.GraphDisplay.AxisColor;
-            g.DrawString(intensityLable, defaultFont, myBrush, -height / 2 + size2.Width / 2, -10);
+            g.DrawString(intensityLable, defaultFont, myBrush, -height / 2 + labelSize.Width / 2, -10);
             g.Restore(gstate);
         }
 
@@ -434,7 +432,7 @@ namespace Calvetix.XB.Epma.Data
             {
                 defaultFont.Dispose();
             }
-            defaultFont = new Font(drawParams.DefaultFontName, (float)drawParams.FontSize);
+            defaultFont = new Font(drawParams.DefaultFontName, drawParams.FontSize);
             
             this.multiProp = drawProp;
 

@@ -100,8 +100,8 @@ namespace Calvetix.XB.Epma.Data {
         protected void DrawWavelengthUnitLabel(Graphics g, DrawParams param) {
 
             this.myBrush.Color = this.multiProp.GraphDisplay.AxisColor;
-            SizeF lableStr = g.MeasureString(this.wavelenLable, this.defaultFont);
-            int shiftWLabel = (int)(this.nWidth - (int)lableStr.Width) / 2;
+            SizeF labelSize = g.MeasureString(this.wavelenLable, this.defaultFont);
+            int shiftWLabel = (this.nWidth - (int)labelSize.Width) / 2;
 
 
             PointF startPoint = new PointF(param.Coord.X + shiftWLabel,
@@ -122,11 +122,11 @@ namespace Calvetix.XB.Epma.Data {
             }
 
             System.Drawing.Drawing2D.GraphicsState gs = g.Save();
-            SizeF lableStr = g.MeasureString(this.intensityLable, this.defaultFont);
-            int shiftWLabel = (int)(this.nHeight * totalGraph - (int)lableStr.Width) / 2;
+            SizeF labelSize = g.MeasureString(this.intensityLable, this.defaultFont);
+            int shiftWLabel = (this.nHeight * totalGraph - (int)labelSize.Width) / 2;
 
             g.TranslateTransform(drawParam.Coord.X - this.marginLeft + this.marginLeft / 5, 
-                this.origin.Y + this.graphTitleSpace + lableStr.Width);
+                this.origin.Y + this.graphTitleSpace + labelSize.Width);
             g.RotateTransform(270.0f);
             g.DrawString(this.intensityLable, this.defaultFont, this.myBrush,
                 -shiftWLabel, 0
@@ -143,10 +143,10 @@ namespace Calvetix.XB.Epma.Data {
         /// <param name="param">描画範囲</param>
         private void DrawWavelenUnitLabel(Graphics g, DrawParams param) {
             this.myBrush.Color = this.multiProp.GraphDisplay.AxisColor;
-            SizeF lableStr = g.MeasureString(this.wavelenLable, this.defaultFont);
-            int shiftWLabel = (int)(this.nWidth - (int)lableStr.Width) / 2;
+            SizeF labelSize = g.MeasureString(this.wavelenLable, this.defaultFont);
+            int shiftWLabel = (this.nWidth - (int)labelSize.Width) / 2;
 
-            PointF startPoint = new PointF((int)(param.Coord.X + shiftWLabel),
+            PointF startPoint = new PointF(param.Coord.X + shiftWLabel,
                 (float)(param.Coord.Y + nHeight + defaultFont.Height * 1.5));
             g.DrawString(this.wavelenLable, this.defaultFont, this.myBrush, startPoint);
         }

@@ -71,8 +71,8 @@ namespace Calvetix.XB.Epma.Data {
         private void DrawWavelengthUnitLabel(Graphics g, DrawParams param) {
 
             this.myBrush.Color = this.multiProp.GraphDisplay.AxisColor;
-            SizeF lableStr = g.MeasureString(this.wavelenLable, this.defaultFont);
-            int shiftWLabel = (int)(this.nWidth - (int)lableStr.Width) / 2;
+            SizeF labelSize = g.MeasureString(this.wavelenLable, this.defaultFont);
+            int shiftWLabel = (this.nWidth - (int)labelSize.Width) / 2;
 
 
             PointF startPoint = new PointF(param.Coord.X + shiftWLabel,
@@ -88,10 +88,10 @@ namespace Calvetix.XB.Epma.Data {
         private void DrawIntenUnitLbel(Graphics g, DrawParams param) {
 
             System.Drawing.Drawing2D.GraphicsState gs = g.Save();
-            SizeF lableStr = g.MeasureString(this.intensityLable, this.defaultFont);
-            int shiftWLabel = (int)(param.Coord.Height - (int)lableStr.Width) / 2;
+            SizeF labelSize = g.MeasureString(this.intensityLable, this.defaultFont);
+            int shiftWLabel = (param.Coord.Height - (int)labelSize.Width) / 2;
 
-            g.TranslateTransform(param.Coord.X - this.marginLeft + this.marginLeft / 5, param.Coord.Y + lableStr.Width);
+            g.TranslateTransform(param.Coord.X - this.marginLeft + this.marginLeft / 5, param.Coord.Y + labelSize.Width);
             g.RotateTransform(270.0f);
             g.DrawString(this.intensityLable, this.defaultFont, this.myBrush,
                 -shiftWLabel, 0);

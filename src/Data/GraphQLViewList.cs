@@ -104,12 +104,12 @@ namespace Calvetix.XB.Epma.Data {
             string strChannelName = this.crystalProp.Name + "/" + channelLabel;
 
             string strChannelNameChannel = string.Empty;
-            string defaultWLUnit = "(" + this.drawParams.IntUnit + ")";
+            string intensityUnitLabel = "(" + this.drawParams.IntUnit + ")";
 
             // 始めに完全形式をｾｯﾄし、Rectangleに収まるかどうか試す。
             // 加速電圧
-            VoltageUnit accessVoltageUnit = cond.Beam.AccVoltage.GetUnit();
-            string strAccessVoltage = cond.Beam.AccVoltage.GetValue(accessVoltageUnit).ToString("F1", CultureInfo.InvariantCulture) + accessVoltageUnit.ToString();
+            VoltageUnit accVoltageUnit = cond.Beam.AccVoltage.GetUnit();
+            string strAccVoltage = cond.Beam.AccVoltage.GetValue(accVoltageUnit).ToString("F1", CultureInfo.InvariantCulture) + accVoltageUnit.ToString();
 
             // ビ－ム電流
             CurrentUnit beamCurrentUnit = cond.Beam.BeamCurrent.GetUnit();
@@ -117,29 +117,25 @@ namespace Calvetix.XB.Epma.Data {
 
             string strChannelNameChannelVoltageCurrentIntensity = string.Empty;
 
-            SizeF strSizeAccessVoltage;
+            SizeF strSizeAccVoltage;
             SizeF strSizeBeamCurrent;
             SizeF strSizeChannel;
             SizeF strSizeIntensityUnit;
 
-            strSizeAccessVoltage = new SizeF();
-            strSizeBeamCurrent = new SizeF();
-            strSizeChannel = new SizeF();
-            strSizeIntensityUnit = new SizeF();
 
             int fontSize = 9;
             Font font = new Font("", fontSize);
             int wdt = 200;
-            strSizeAccessVoltage = graphics.MeasureString(strAccessVoltage, font, wdt);
+            strSizeAccVoltage = graphics.MeasureString(strAccVoltage, font, wdt);
             strSizeBeamCurrent = graphics.MeasureString(strBeamCurrent, font, wdt);
             strSizeChannel = graphics.MeasureString(strChannelName, font, wdt);
-            strSizeIntensityUnit = graphics.MeasureString(defaultWLUnit, font, wdt);
+            strSizeIntensityUnit = graphics.MeasureString(intensityUnitLabel, font, wdt);
             font.Dispose();
 
             // 文字列幅の計算（必要な幅で計算する）
-            if (this.width > strSizeAccessVoltage.Width + strSizeBeamCurrent.Width + strSizeChannel.Width + strSizeIntensityUnit.Width) {
+            if (this.width > strSizeAccVoltage.Width + strSizeBeamCurrent.Width + strSizeChannel.Width + strSizeIntensityUnit.Width) {
                 // 完全形式で収まる
-                strChannelNameChannel = strAccessVoltage + "-" + strBeamCurrent + strChannelName;
+                strChannelNameChannel = strAccVoltage + "-" + strBeamCurrent + strChannelName;
             } else {
                 strChannelNameChannel = strChannelName;
             }

@@ -158,7 +158,6 @@ namespace Calvetix.XB.Epma.Data {
 
                 } else {
                     // 作成したスムージング点数、次数、回数からスムージングを作成し、ベースラインを作成
-                    double[] smoothing = new double[base.YValues.Length];
                     int deg = qlprocess.WaveFormProcess.Degree;
                     int cnt = qlprocess.WaveFormProcess.Counts;
                     int pnt = qlprocess.WaveFormProcess.Points;
@@ -167,7 +166,7 @@ namespace Calvetix.XB.Epma.Data {
                         deg = 0;
                     }
 
-                    smoothing = WaveformLib.Smoothing(deg, pnt, cnt, base.YValues);
+                    double[] smoothing = WaveformLib.Smoothing(deg, pnt, cnt, base.YValues);
 
                     int ptinterval = qlprocess.WaveFormProcess.PickUpInterval;
                     int bgcount = qlprocess.WaveFormProcess.BGCounts;

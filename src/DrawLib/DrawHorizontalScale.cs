@@ -177,10 +177,10 @@ namespace Calvetix.XB.Epma.DrawLib
             using (StringFormat format = new StringFormat { Alignment = StringAlignment.Center })
             {
                 // as many steps as the widest value lets fit, at most 10
-                double first = DrawUtility.NiceStep(high - low, 10);
-                float label = Math.Max(g.MeasureString(DrawUtility.Format(low, first), font).Width,
-                    g.MeasureString(DrawUtility.Format(high, first), font).Width) + font.Height;
-                double step = DrawUtility.NiceStep(high - low, Math.Min(10, (int)(Math.Abs(right - left) / label)));
+                double roughStep = DrawUtility.NiceStep(high - low, 10);
+                float labelWidth = Math.Max(g.MeasureString(DrawUtility.Format(low, roughStep), font).Width,
+                    g.MeasureString(DrawUtility.Format(high, roughStep), font).Width) + font.Height;
+                double step = DrawUtility.NiceStep(high - low, Math.Min(10, (int)(Math.Abs(right - left) / labelWidth)));
                 List<double> ticks = DrawUtility.Ticks(low, high, step);
 
                 foreach (double tick in ticks)

@@ -243,11 +243,11 @@ namespace Calvetix.XB.Epma.DrawLib
                     SizeF size = g.MeasureString(names[i], font);
                     if (direction == Direction.Vertical)
                     {
-                        GraphicsState text = g.Save();
+                        GraphicsState textState = g.Save();
                         g.TranslateTransform(px, Math.Max(py - Gap, area.Top + size.Width));
                         g.RotateTransform(-90f);
                         g.DrawString(names[i], font, brush, 0f, -size.Height / 2f);
-                        g.Restore(text);
+                        g.Restore(textState);
                     }
                     else
                     {

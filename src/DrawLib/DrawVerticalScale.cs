@@ -206,7 +206,7 @@ namespace Calvetix.XB.Epma.DrawLib
                     ticks = new List<double> { low, high };
                 }
                 float tick0 = inner ? x : x - DrawUtility.TickLength;
-                float text = inner ? x + DrawUtility.TickLength + 2f : x - DrawUtility.TickLength - 2f;
+                float textX = inner ? x + DrawUtility.TickLength + 2f : x - DrawUtility.TickLength - 2f;
                 for (int i = 0; i < ticks.Count; i++)
                 {
                     float y = DrawUtility.MapY(ticks[i], low, high, bottomPoint.Y, topPoint.Y);
@@ -217,7 +217,7 @@ namespace Calvetix.XB.Epma.DrawLib
                         string value = log
                             ? DrawUtility.Format(Math.Pow(10.0, ticks[i]), Math.Pow(10.0, Math.Floor(ticks[i])))
                             : DrawUtility.Format(ticks[i], step);
-                        g.DrawString(value, font, brush, text, y, format);
+                        g.DrawString(value, font, brush, textX, y, format);
                     }
                 }
                 g.DrawLine(pen, x, bottomPoint.Y, topPoint.X, topPoint.Y);

@@ -10,7 +10,6 @@ namespace Calvetix.XB.Epma.Data
     using System.Collections.Generic;
     using System.Drawing;
     using System.Drawing.Drawing2D;
-    using System.Runtime.CompilerServices;
 
     internal class GraphQLMultiSpectrum : GraphQLOverlap
     {
@@ -20,9 +19,7 @@ namespace Calvetix.XB.Epma.Data
         public override void SetNewDrawprops(DrawParams param, MultiDisplaySettingsProp drawProp)
         {
             this.crystal.Clear();
-            MultiDisplaySettingsProp prop = new MultiDisplaySettingsProp();
-            prop = drawProp;
-            base.SetNewDrawprops(param, prop);
+            base.SetNewDrawprops(param, drawProp);
             this.CalcGraphSize();
             this.crystal.Add("LiF");
             this.crystal.Add("PET");
@@ -42,7 +39,7 @@ namespace Calvetix.XB.Epma.Data
             {
                 base.graphTitleSpace = base.defaultFont.Height * 2;
             }
-            base.graphTitleLayout = new PointF((float) (base.origin.X + (base.width / ((double) 3f))), (float) (base.origin.Y + base.defaultFont.Height));
+            base.graphTitleLayout = new PointF((float) (base.origin.X + (base.width / 3.0)), base.origin.Y + base.defaultFont.Height);
         }
 
         protected override void CalcRightLeftMargins()
@@ -60,47 +57,47 @@ namespace Calvetix.XB.Epma.Data
         private void CalcBoundryPoints()
         {
             base.graphBoundryPoints = new PointF[4];
-            base.graphBoundryPoints[0].X = (float) ((int) ((base.origin.X + base.marginLeft) + 0f));
-            base.graphBoundryPoints[1].X = (float) ((int) ((base.origin.X + base.marginLeft) + 0f));
-            base.graphBoundryPoints[2].X = (float) ((int) ((base.origin.X + base.marginLeft) + (base.nWidth * 4)));
-            base.graphBoundryPoints[3].X = (float) ((int) ((base.origin.X + base.marginLeft) + (base.nWidth * 4)));
-            base.graphBoundryPoints[0].Y = (float) ((int) ((base.origin.Y + base.graphTitleSpace) + base.nHeight));
-            base.graphBoundryPoints[1].Y = (float) ((int) ((base.origin.Y + base.graphTitleSpace) + 0f));
-            base.graphBoundryPoints[2].Y = (float) ((int) ((base.origin.Y + base.graphTitleSpace) + 0f));
-            base.graphBoundryPoints[3].Y = (float) ((int) ((base.origin.Y + base.graphTitleSpace) + base.nHeight));
+            base.graphBoundryPoints[0].X = (int) (base.origin.X + base.marginLeft);
+            base.graphBoundryPoints[1].X = (int) (base.origin.X + base.marginLeft);
+            base.graphBoundryPoints[2].X = (int) ((base.origin.X + base.marginLeft) + (base.nWidth * 4));
+            base.graphBoundryPoints[3].X = (int) ((base.origin.X + base.marginLeft) + (base.nWidth * 4));
+            base.graphBoundryPoints[0].Y = (int) ((base.origin.Y + base.graphTitleSpace) + base.nHeight);
+            base.graphBoundryPoints[1].Y = (int) (base.origin.Y + base.graphTitleSpace);
+            base.graphBoundryPoints[2].Y = (int) (base.origin.Y + base.graphTitleSpace);
+            base.graphBoundryPoints[3].Y = (int) ((base.origin.Y + base.graphTitleSpace) + base.nHeight);
         }
 
         public void Draw(Graphics graphics, int width, int height)
         {
             if (base.dataList.Count != 0)
             {
-                int num = 0;
-                int num2 = 0;
+                int xOffset = 0;
+                int yOffset = 0;
                 this.DrawInnerRect(graphics);
                 this.DrawOutsideRect(graphics);
-                PointF[] tfArray = new PointF[base.graphBoundryPoints.Length + 1];
+                PointF[] acceptPoints = new PointF[base.graphBoundryPoints.Length + 1];
                 for (int index = 0; index < base.graphBoundryPoints.Length; index++)
                 {
-                    tfArray[index] = base.graphBoundryPoints[index];
+                    acceptPoints[index] = base.graphBoundryPoints[index];
                 }
-                tfArray[tfArray.Length - 1] = base.graphBoundryPoints[0];
+                acceptPoints[acceptPoints.Length - 1] = base.graphBoundryPoints[0];
                 this.grhPath.Reset();
-                this.grhPath.AddPolygon(tfArray);
+                this.grhPath.AddPolygon(acceptPoints);
                 DrawParams param = new DrawParams {
                     XMax = 100.0
                 };
-                double num3 = 0.0;
-                double num4 = 0.0;
-                bool flag = false;
+                double yMin = 0.0;
+                double yMax = 0.0;
+                bool rangeFound = false;
                 for (int i = 0; i < 4; i++)
                 {
-                    num = base.nWidth * i;
-                    param.Coord.X = (int) ((base.origin.X + base.marginLeft) + num);
-                    param.Coord.Y = (int) ((base.origin.Y + num2) + base.graphTitleSpace);
+                    xOffset = base.nWidth * i;
+                    param.Coord.X = (int) ((base.origin.X + base.marginLeft) + xOffset);
+                    param.Coord.Y = (int) ((base.origin.Y + yOffset) + base.graphTitleSpace);
                     param.Coord.Width = base.nWidth;
                     param.Coord.Height = base.nHeight;
                     param.GraphicsPath = new GraphicsPathProp();
-                    param.GraphicsPath.SetPoint(tfArray);
+                    param.GraphicsPath.SetPoint(acceptPoints);
                     param.XaxisOffset = 0;
                     if ((i < base.multiProp.SpectrumDisp.Count) && base.multiProp.SpectrumDisp[i].Multi)
                     {
@@ -111,25 +108,25 @@ namespace Calvetix.XB.Epma.Data
                         param.LineColor = base.multiProp.SpectrumDisp[i].SpectrumLineColor;
                         param.LineStyle = base.multiProp.SpectrumDisp[i].SpectrumLineStyle;
                         param.PeakColor = base.multiProp.SpectrumDisp[i].PeakLabelColor;
-                        param.PeakFontSize = (float) base.multiProp.SpectrumDisp[i].PeakLabelFontSize;
+                        param.PeakFontSize = base.multiProp.SpectrumDisp[i].PeakLabelFontSize;
                         param.YMax = base.multiProp.MaxIntensity;
                         param.YMin = 0.0;
                         param.IntUnit = base.multiProp.CommonSetting.UnitY.ToString();
                         this.Draw(graphics, width, height, i, param);
-                        if (!flag)
+                        if (!rangeFound)
                         {
-                            num4 = param.YMax;
-                            num3 = param.YMin;
+                            yMax = param.YMax;
+                            yMin = param.YMin;
                         }
                         else
                         {
-                            if (num4 < param.YMax)
+                            if (yMax < param.YMax)
                             {
-                                num4 = param.YMax;
+                                yMax = param.YMax;
                             }
-                            if (num3 > param.YMin)
+                            if (yMin > param.YMin)
                             {
-                                num3 = param.YMin;
+                                yMin = param.YMin;
                             }
                         }
                         string note = string.Empty;
@@ -151,9 +148,9 @@ namespace Calvetix.XB.Epma.Data
                         this.DrawHorizontalScale(graphics, width, height, param);
                     }
                 }
-                num = 0;
-                param.Coord.X = (int) ((base.origin.X + base.marginLeft) + num);
-                param.Coord.Y = (int) ((base.origin.Y + num2) + base.graphTitleSpace);
+                xOffset = 0;
+                param.Coord.X = (int) ((base.origin.X + base.marginLeft) + xOffset);
+                param.Coord.Y = (int) ((base.origin.Y + yOffset) + base.graphTitleSpace);
                 param.Coord.Width = base.nWidth * 4;
                 param.Coord.Height = base.nHeight;
                 param.XaxisOffset = 0;
@@ -161,8 +158,8 @@ namespace Calvetix.XB.Epma.Data
                 param.YMiddleValue = Required.Required;
                 param.YLastValue = Required.Required;
                 param.AxisColor = base.multiProp.GraphDisplay.AxisColor;
-                param.YMax = num4;
-                param.YMin = num3;
+                param.YMax = yMax;
+                param.YMin = yMin;
                 this.DrawVericalScale(graphics, width, height, param);
                 this.DrawIntensityUnitLabel(graphics);
                 this.DrawWavelengthUnitLabel(graphics, 4);
@@ -177,17 +174,17 @@ namespace Calvetix.XB.Epma.Data
         protected override void DrawWavelengthUnitLabel(Graphics g, int graphnum)
         {
             base.myBrush.Color = base.multiProp.GraphDisplay.AxisColor;
-            g.DrawString(base.wavelenLable, base.defaultFont, base.myBrush, (PointF) new PointF((((base.origin.X + base.marginLeft) + (base.nWidth * graphnum)) - g.MeasureString(base.wavelenLable, base.defaultFont).Width) / 2f, ((base.origin.Y + base.height) - base.graphBottomspace) + (base.defaultFont.Height * 2)));
+            g.DrawString(base.wavelenLable, base.defaultFont, base.myBrush, new PointF((((base.origin.X + base.marginLeft) + (base.nWidth * graphnum)) - g.MeasureString(base.wavelenLable, base.defaultFont).Width) / 2f, ((base.origin.Y + base.height) - base.graphBottomspace) + (base.defaultFont.Height * 2)));
         }
 
         protected override void DrawIntensityUnitLabel(Graphics g)
         {
             GraphicsState gstate = g.Save();
-            SizeF ef = g.MeasureString(base.intensityLable, base.defaultFont);
-            g.TranslateTransform(base.origin.X + ((int) base.defaultFont.Size), ((base.origin.Y + base.graphTitleSpace) + (base.nHeight / 2)) + (ef.Width / 2f));
+            SizeF size = g.MeasureString(base.intensityLable, base.defaultFont);
+            g.TranslateTransform(base.origin.X + ((int) base.defaultFont.Size), ((base.origin.Y + base.graphTitleSpace) + (base.nHeight / 2)) + (size.Width / 2f));
             g.RotateTransform(270f);
             base.myBrush.Color = base.multiProp.GraphDisplay.AxisColor;
-            g.DrawString(base.intensityLable, base.defaultFont, base.myBrush, -ef.Height / 2f, 0f);
+            g.DrawString(base.intensityLable, base.defaultFont, base.myBrush, -size.Height / 2f, 0f);
             g.Restore(gstate);
         }
 
@@ -203,32 +200,32 @@ namespace Calvetix.XB.Epma.Data
             base.myPen.Color = base.multiProp.GraphDisplay.AxisColor;
             Point point2 = new Point((int) (base.origin.X + base.marginLeft), (int) (base.origin.Y + base.graphTitleSpace));
             Point point3 = new Point((int) ((base.origin.X + base.marginLeft) + (base.nWidth * 4)), (int) (base.origin.Y + base.graphTitleSpace));
-            Point pt = new Point((int) ((base.origin.X + base.marginLeft) + (base.nWidth * 4)), (int) (((base.origin.Y + base.graphTitleSpace) + base.nHeight) + 1f));
+            Point point4 = new Point((int) ((base.origin.X + base.marginLeft) + (base.nWidth * 4)), (int) (((base.origin.Y + base.graphTitleSpace) + base.nHeight) + 1f));
             SmoothingMode smoothingMode = graphics.SmoothingMode;
             graphics.SmoothingMode = SmoothingMode.None;
             graphics.DrawLine(base.myPen, point2, point3);
-            graphics.DrawLine(base.myPen, point3, pt);
+            graphics.DrawLine(base.myPen, point3, point4);
             graphics.SmoothingMode = smoothingMode;
         }
 
         private void DrawNote(Graphics g, DrawParams paramprops, string note)
         {
-            SizeF ef;
+            SizeF size;
             base.myBrush.Color = paramprops.AxisColor;
             if (note.Contains("\n"))
             {
-                SizeF ef2 = g.MeasureString(note.Substring(0, note.IndexOf("\n")), base.defaultFont);
-                float num2 = (base.nWidth - ef2.Width) / 2f;
-                g.DrawString(note.Substring(0, note.IndexOf("\n")), base.defaultFont, base.myBrush, (float) (paramprops.Coord.X + num2), (float) ((paramprops.Coord.Y - (ef2.Height * 2f)) + 5f));
-                ef2 = g.MeasureString(note.Substring(note.IndexOf("\n") + 1), base.defaultFont);
-                num2 = (base.nWidth - ef2.Width) / 2f;
-                g.DrawString(note.Substring(note.IndexOf("\n") + 1), base.defaultFont, base.myBrush, (float) (paramprops.Coord.X + num2), (float) ((paramprops.Coord.Y - ef2.Height) + 3f));
+                SizeF lineSize = g.MeasureString(note.Substring(0, note.IndexOf("\n")), base.defaultFont);
+                float shift = (base.nWidth - lineSize.Width) / 2f;
+                g.DrawString(note.Substring(0, note.IndexOf("\n")), base.defaultFont, base.myBrush, paramprops.Coord.X + shift, (paramprops.Coord.Y - (lineSize.Height * 2f)) + 5f);
+                lineSize = g.MeasureString(note.Substring(note.IndexOf("\n") + 1), base.defaultFont);
+                shift = (base.nWidth - lineSize.Width) / 2f;
+                g.DrawString(note.Substring(note.IndexOf("\n") + 1), base.defaultFont, base.myBrush, paramprops.Coord.X + shift, (paramprops.Coord.Y - lineSize.Height) + 3f);
             }
             else
             {
-                ef = g.MeasureString(note, base.defaultFont);
-                float num = (base.nWidth - ef.Width) / 2f;
-                g.DrawString(note, base.defaultFont, base.myBrush, (float) (paramprops.Coord.X + num), (float) (paramprops.Coord.Y - ef.Height));
+                size = g.MeasureString(note, base.defaultFont);
+                float shift = (base.nWidth - size.Width) / 2f;
+                g.DrawString(note, base.defaultFont, base.myBrush, paramprops.Coord.X + shift, paramprops.Coord.Y - size.Height);
             }
         }
     }

@@ -96,7 +96,7 @@ namespace Calvetix.XB.Epma.Data
             {
                 this.defaultFont.Dispose();
             }
-            this.defaultFont = new Font(param.DefaultFontName, (float) param.FontSize);
+            this.defaultFont = new Font(param.DefaultFontName, param.FontSize);
             this.multiProp = drawProp;
             this.PrepareGraphTitle();
             this.PrepareBottomSpace();
@@ -121,7 +121,7 @@ namespace Calvetix.XB.Epma.Data
                 {
                     this.graphTitleSpace = font.Height * 2;
                 }
-                this.graphTitleLayout = new PointF((float) (this.origin.X + (this.width / ((double) 3f))), (float) (this.origin.Y + font.Height));
+                this.graphTitleLayout = new PointF((float) (this.origin.X + (this.width / 3.0)), this.origin.Y + font.Height);
             }
             else
             {
@@ -133,7 +133,7 @@ namespace Calvetix.XB.Epma.Data
                 {
                     this.graphTitleSpace = this.defaultFont.Height * 2;
                 }
-                this.graphTitleLayout = new PointF((float) (this.origin.X + (this.width / ((double) 3f))), (float) (this.origin.Y + this.defaultFont.Height));
+                this.graphTitleLayout = new PointF((float) (this.origin.X + (this.width / 3.0)), this.origin.Y + this.defaultFont.Height);
             }
         }
 
@@ -198,18 +198,18 @@ namespace Calvetix.XB.Epma.Data
         {
             DrawHorizontalScale scale = new DrawHorizontalScale();
             scale.SetXValueDisplay(param.XValueDisplay);
-            int num = 0;
+            int axisGap = 0;
             if ((this.multiProp.MultiDisplay.Type == WaveDisplayType.Graph) && !this.multiProp.MultiDisplay.ThreeD)
             {
                 scale.SetColor(param.LineColor);
                 scale.SetScaleColor(param.AxisColor);
-                num = 2;
+                axisGap = 2;
             }
             else
             {
                 scale.SetColor(param.AxisColor);
             }
-            scale.SetOriginWidthHeight(new PointF((float) param.Coord.X, (float) param.Coord.Y), param.Coord.Width, param.Coord.Height);
+            scale.SetOriginWidthHeight(new PointF(param.Coord.X, param.Coord.Y), param.Coord.Width, param.Coord.Height);
             if (this.multiProp.CommonSetting.UnitX.ToString().Equals(WavelengthUnit.Energy.ToString()))
             {
                 scale.SetDirection(DrawDirection.Right);
@@ -228,8 +228,8 @@ namespace Calvetix.XB.Epma.Data
             {
                 scale.SetGridLines(Required.NoRequired);
             }
-            scale.SetLeftPoint(new PointF((float) param.Coord.X, (float) ((param.Coord.Y + param.Coord.Height) + num)));
-            scale.SetRightPoint(new PointF((float) (param.Coord.X + param.Coord.Width), (float) ((param.Coord.Y + param.Coord.Height) + num)));
+            scale.SetLeftPoint(new PointF(param.Coord.X, (param.Coord.Y + param.Coord.Height) + axisGap));
+            scale.SetRightPoint(new PointF(param.Coord.X + param.Coord.Width, (param.Coord.Y + param.Coord.Height) + axisGap));
             scale.SetLeftValue(param.XMin);
             scale.SetRightValue(param.XMax);
             scale.SetOffset(param.XaxisOffset);
@@ -242,10 +242,10 @@ namespace Calvetix.XB.Epma.Data
         {
             DrawVerticalScale scale = new DrawVerticalScale();
             scale.SetFontSize(this.multiProp.DefaultFontHeight);
-            scale.SetOriginWidthHeight(new PointF((float) param.Coord.X, (float) param.Coord.Y), param.Coord.Width, param.Coord.Height);
+            scale.SetOriginWidthHeight(new PointF(param.Coord.X, param.Coord.Y), param.Coord.Width, param.Coord.Height);
             scale.SetColor(param.AxisColor);
-            scale.SetBottomPoint(new PointF((float) param.Coord.X, (float) (param.Coord.Y + param.Coord.Height)));
-            scale.SetTopPoint(new PointF((float) param.Coord.X, (float) param.Coord.Y));
+            scale.SetBottomPoint(new PointF(param.Coord.X, param.Coord.Y + param.Coord.Height));
+            scale.SetTopPoint(new PointF(param.Coord.X, param.Coord.Y));
             scale.SetBottomValue(param.YMin);
             scale.SetTopValue(param.YMax);
             scale.SetGridColor(this.multiProp.GraphDisplay.GridColor);
@@ -274,13 +274,13 @@ namespace Calvetix.XB.Epma.Data
         {
             if (this.multiProp.CommonSetting.UnitY == IntensityType.CPS)
             {
-                double num = param.YMax;
+                double yMax = param.YMax;
                 if ((this.dataList[multiIndex] as DataQL).DwellTime() > 1E-07)
                 {
                     param.YMin /= (this.dataList[multiIndex] as DataQL).DwellTime();
-                    num = param.YMax / (this.dataList[multiIndex] as DataQL).DwellTime();
+                    yMax = param.YMax / (this.dataList[multiIndex] as DataQL).DwellTime();
                 }
-                param.YMax = num;
+                param.YMax = yMax;
             }
             if (this.multiProp.CommonSetting.Log)
             {
@@ -297,14 +297,14 @@ namespace Calvetix.XB.Epma.Data
 
         private void AdjustXMinMax(DrawParams param)
         {
-            double wavelength = 0.0;
-            double num2 = 0.0;
+            double energyAtMin = 0.0;
+            double energyAtMax = 0.0;
             if (((this.multiProp.CommonSetting.UnitX == WavelengthUnit.Energy) && (param.XMin != 0.0)) && (param.XMax != 0.0))
             {
-                wavelength = Types.Wavelength.ConvertTo(param.XMin, WavelengthUnit.Angstrom, WavelengthUnit.Energy);
-                num2 = Types.Wavelength.ConvertTo(param.XMax, WavelengthUnit.Angstrom, WavelengthUnit.Energy);
-                param.XMax = wavelength;
-                param.XMin = num2;
+                energyAtMin = Types.Wavelength.ConvertTo(param.XMin, WavelengthUnit.Angstrom, WavelengthUnit.Energy);
+                energyAtMax = Types.Wavelength.ConvertTo(param.XMax, WavelengthUnit.Angstrom, WavelengthUnit.Energy);
+                param.XMax = energyAtMin;
+                param.XMin = energyAtMax;
                 param.XMaxCond = param.XMax;
                 param.XMinCond = param.XMin;
             }
@@ -320,18 +320,18 @@ namespace Calvetix.XB.Epma.Data
         protected virtual void DrawIntensityUnitLabel(Graphics g)
         {
             GraphicsState gstate = g.Save();
-            SizeF ef = g.MeasureString(this.intensityLable, this.defaultFont);
-            g.TranslateTransform(this.origin.X + ((int) this.defaultFont.Size), (this.origin.Y + (this.graphTitleLayout.Y * 2f)) + ef.Width);
+            SizeF size = g.MeasureString(this.intensityLable, this.defaultFont);
+            g.TranslateTransform(this.origin.X + ((int) this.defaultFont.Size), (this.origin.Y + (this.graphTitleLayout.Y * 2f)) + size.Width);
             g.RotateTransform(270f);
             this.myBrush.Color = this.multiProp.GraphDisplay.AxisColor;
-            g.DrawString(this.intensityLable, this.defaultFont, this.myBrush, 0f, -ef.Height / 2f);
+            g.DrawString(this.intensityLable, this.defaultFont, this.myBrush, 0f, -size.Height / 2f);
             g.Restore(gstate);
         }
 
         protected virtual void DrawWavelengthUnitLabel(Graphics g, int graphnum)
         {
             this.myBrush.Color = this.multiProp.GraphDisplay.AxisColor;
-            g.DrawString(this.wavelenLable, this.defaultFont, this.myBrush, (PointF) new PointF(((this.origin.X + this.marginLeft) + (this.nWidth * graphnum)) - g.MeasureString(this.wavelenLable, this.defaultFont).Width, ((this.origin.Y + this.height) - this.graphBottomspace) + (this.defaultFont.Height * 2)));
+            g.DrawString(this.wavelenLable, this.defaultFont, this.myBrush, new PointF(((this.origin.X + this.marginLeft) + (this.nWidth * graphnum)) - g.MeasureString(this.wavelenLable, this.defaultFont).Width, ((this.origin.Y + this.height) - this.graphBottomspace) + (this.defaultFont.Height * 2)));
         }
     }
 }
