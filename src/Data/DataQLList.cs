@@ -455,7 +455,7 @@ namespace Calvetix.XB.Epma.Data
                     }
                     this.drawProps.FontName = ConfigService.Provider.SysGlobal.GraphFontName;
                     this.drawProps.DefaultFontHeight = (int)ConfigService.Provider.SysGlobal.GraphFontSize;
-                    this.defaultFont = new Font(this.drawProps.FontName, (float)this.drawProps.DefaultFontHeight);
+                    this.defaultFont = new Font(this.drawProps.FontName, this.drawProps.DefaultFontHeight);
 
                     //グラフ描画
                     DrawGraph(graphics, width * 4, height * 4);
@@ -504,7 +504,7 @@ namespace Calvetix.XB.Epma.Data
             MultiDisplaySettingsProp desktopProp = new MultiDisplaySettingsProp();
             drawProps.CopyTo(desktopProp);
 
-            Font font = new Font(drawProps.FontName, (float)drawProps.DefaultFontHeight);
+            Font font = new Font(drawProps.FontName, drawProps.DefaultFontHeight);
             Font newFont = null;
             if (ConfigService.Provider.SysEnv.Option.QLQNMulti && 0 < desktopProp.GraphDisplay.GraphFontSize)
             {
@@ -643,7 +643,7 @@ namespace Calvetix.XB.Epma.Data
             {
                 this.defaultFont.Dispose();
             }
-            this.defaultFont = new Font(this.drawProps.FontName, (float)this.drawProps.DefaultFontHeight);
+            this.defaultFont = new Font(this.drawProps.FontName, this.drawProps.DefaultFontHeight);
 
             Font newFont = null;
             if (ConfigService.Provider.SysEnv.Option.QLQNMulti && 0 < this.drawProps.GraphDisplay.GraphFontSize)
@@ -800,7 +800,7 @@ namespace Calvetix.XB.Epma.Data
 
                     this.CondOptionInfo(graphics, this.defaultFont, (int)this.defaultFont.Size, this.defaultFont.Height);
                 }
-                bool flag = true;
+                bool optionsFit = true;
                 int locHeight = height;
                 if(this.drawProps.OptionalInfo.QuantitizeResult)
                 {
@@ -816,10 +816,10 @@ namespace Calvetix.XB.Epma.Data
                     }
                     else
                     {
-                        flag = false;
+                        optionsFit = false;
                     }
                 }
-                if (this.drawProps.OptionalInfo.Identification && flag)
+                if (this.drawProps.OptionalInfo.Identification && optionsFit)
                 {
                     int class_cnt = 0;
                     if (!string.IsNullOrEmpty(this.drawProps.OptionDisplay1.Class1Elements))
@@ -862,10 +862,10 @@ namespace Calvetix.XB.Epma.Data
                     {
                         this.graphQLOverlapNormal.SetOriginWidthHeight(new PointF(graphLocX, graphLocY), width, height);
                         this.graphQLOverlapNormal.SetDataList(base.dataList);
-                        DrawParams params2 = new DrawParams();
-                        params2.FontSize = this.drawProps.DefaultFontHeight;
-                        params2.DefaultFontName = this.drawProps.FontName;
-                        this.graphQLOverlapNormal.SetNewDrawprops(params2, this.drawProps);
+                        DrawParams overlapParams = new DrawParams();
+                        overlapParams.FontSize = this.drawProps.DefaultFontHeight;
+                        overlapParams.DefaultFontName = this.drawProps.FontName;
+                        this.graphQLOverlapNormal.SetNewDrawprops(overlapParams, this.drawProps);
                         this.graphQLOverlapNormal.Draw(graphics, width, height);
                     }
                     return;
@@ -881,10 +881,10 @@ namespace Calvetix.XB.Epma.Data
                     {
                         this.graphQLTileCommonX.SetOriginWidthHeight(new PointF(graphLocX, graphLocY), width, height);
                         this.graphQLTileCommonX.SetDataList(base.dataList);
-                        DrawParams params3 = new DrawParams();
-                        params3.FontSize = this.drawProps.DefaultFontHeight;
-                        params3.DefaultFontName = this.drawProps.FontName;
-                        this.graphQLTileCommonX.SetDrawprops(params3, this.drawProps);
+                        DrawParams tileCommonXParams = new DrawParams();
+                        tileCommonXParams.FontSize = this.drawProps.DefaultFontHeight;
+                        tileCommonXParams.DefaultFontName = this.drawProps.FontName;
+                        this.graphQLTileCommonX.SetDrawprops(tileCommonXParams, this.drawProps);
                         this.graphQLTileCommonX.Draw(graphics, width, height);
                     }
                     else
@@ -892,9 +892,8 @@ namespace Calvetix.XB.Epma.Data
                         this.drawProps.OptionalInfo.MaxLength = 0;
                         if (this.drawProps.OptionalInfo.Identification || this.drawProps.OptionalInfo.QuantitizeResult)
                         {
-                            int OptionY = 0;
                             this.drawProps.OptionalInfo.MaxLength = OPTIONQLWIDTH;
-                            OptionY = (this.defaultFont.Height * 2 + LINEGAP * 2);
+                            int OptionY = (this.defaultFont.Height * 2 + LINEGAP * 2);
 
 
                             if (this.drawProps.OptionalInfo.Identification)
@@ -929,21 +928,21 @@ namespace Calvetix.XB.Epma.Data
                         }
 
                         this.graphQLTileNormal.SetDataList(base.dataList);
-                        DrawParams params5 = new DrawParams();
-                        params5.FontSize = this.drawProps.DefaultFontHeight;
-                        params5.DefaultFontName = this.drawProps.FontName;
-                        this.graphQLTileNormal.SetDrawprops(params5, this.drawProps);
+                        DrawParams tileParams = new DrawParams();
+                        tileParams.FontSize = this.drawProps.DefaultFontHeight;
+                        tileParams.DefaultFontName = this.drawProps.FontName;
+                        this.graphQLTileNormal.SetDrawprops(tileParams, this.drawProps);
                         this.graphQLTileNormal.Draw(graphics, width, height);
                     }
                     return;
 
                 case WaveDisplayType.MultipleElement:
-                    this.graphQLMultiSpectrum.SetOriginWidthHeight(new PointF((float)graphLocX, (float)graphLocY), width, height);
+                    this.graphQLMultiSpectrum.SetOriginWidthHeight(new PointF(graphLocX, graphLocY), width, height);
                     this.graphQLMultiSpectrum.SetDataList(base.dataList);
-                    DrawParams parameters7 = new DrawParams();
-                    parameters7.FontSize = this.drawProps.DefaultFontHeight;
-                    parameters7.DefaultFontName = this.drawProps.FontName;
-                    this.graphQLMultiSpectrum.SetNewDrawprops(parameters7, this.drawProps);
+                    DrawParams multiSpectrumParams = new DrawParams();
+                    multiSpectrumParams.FontSize = this.drawProps.DefaultFontHeight;
+                    multiSpectrumParams.DefaultFontName = this.drawProps.FontName;
+                    this.graphQLMultiSpectrum.SetNewDrawprops(multiSpectrumParams, this.drawProps);
                     this.graphQLMultiSpectrum.Draw(graphics, width, height);
                     break;
             }
@@ -955,7 +954,7 @@ namespace Calvetix.XB.Epma.Data
             {
                 OptionDisplayProp1 drawProp = this.drawProps.OptionDisplay1;
                 SolidBrush strBrush = new SolidBrush(this.drawProps.GraphDisplay.AxisColor);
-                graphics.DrawString(drawProp.Conditions, strFont, strBrush, new PointF((float)(graphLocX + 5), (float)graphLocY));
+                graphics.DrawString(drawProp.Conditions, strFont, strBrush, new PointF(graphLocX + 5, graphLocY));
             }
         }
 
@@ -964,15 +963,15 @@ namespace Calvetix.XB.Epma.Data
             if (this.drawProps.Type)
             {
                 int LINEGAP = (int)Math.Round((strFont.Height / 4.0)); // 数行ごとに行を空ける
-                int basePosY1 = graphLocX;
+                int basePosX = graphLocX;
 
                 if (this.drawProps.MultiDisplay.Type != WaveDisplayType.Display)
                 {
-                    basePosY1 = basePosY1 + 70;
+                    basePosX = basePosX + 70;
                 }
                 else
                 {
-                    basePosY1 = basePosY1 + 20;
+                    basePosX = basePosX + 20;
                 }
 
                 string[] items = new string[3];
@@ -981,40 +980,40 @@ namespace Calvetix.XB.Epma.Data
                 items[2] = this.drawProps.OptionDisplay1.Class3Elements;
 
                 SolidBrush strBrush = new SolidBrush(this.drawProps.GraphDisplay.AxisColor);
-                graphics.DrawString(this.drawProps.OptionDisplay1.Identification, strFont, strBrush, new PointF(basePosY1, graphLocY));
+                graphics.DrawString(this.drawProps.OptionDisplay1.Identification, strFont, strBrush, new PointF(basePosX, graphLocY));
                 graphLocY = graphLocY + strFont.Height + LINEGAP;
 
                 if (this.drawProps.MultiDisplay.Type == WaveDisplayType.Display && (!this.drawProps.MultiDisplay.CommonXAxis))
                 {
-                    int baseX4 = basePosY1 + 6;
-                    int RES_OPTIONQLADDWIDTH = baseX4;
+                    int classLabelX = basePosX + 6;
+                    int elementsX = classLabelX;
                     for (int i = 0; i < items.Length; i++)
                     {
                         if (!string.IsNullOrEmpty(items[i]))
                         {
-                            string[] temp = items[i].Split(':');
-                            string[] org = temp[1].Split(',');
+                            string[] classParts = items[i].Split(':');
+                            string[] elements = classParts[1].Split(',');
 
-                            string str1 = string.Format("{0}{1}", temp[0], ":");
+                            string classLabel = string.Format("{0}{1}", classParts[0], ":");
 
-                            graphics.DrawString(str1, strFont, strBrush, new PointF(baseX4, graphLocY));
-                            SizeF size = graphics.MeasureString(str1, strFont);
-                            RES_OPTIONQLADDWIDTH = baseX4 + (int)size.Width;
+                            graphics.DrawString(classLabel, strFont, strBrush, new PointF(classLabelX, graphLocY));
+                            SizeF size = graphics.MeasureString(classLabel, strFont);
+                            elementsX = classLabelX + (int)size.Width;
 
                             int disp_width = OPTIONQLWIDTH - (int)size.Width - 20;
                             int base_width = 0;
-                            for (int si = 0; si < org.Length; si++)
+                            for (int si = 0; si < elements.Length; si++)
                             {
-                                org[si] = org[si].Trim();
+                                elements[si] = elements[si].Trim();
 
                                 string str = "";
-                                if (si != org.Length - 1)
+                                if (si != elements.Length - 1)
                                 {
-                                    str = string.Format("{0}{1}", org[si], ",");
+                                    str = string.Format("{0}{1}", elements[si], ",");
                                 }
                                 else
                                 {
-                                    str = org[si];
+                                    str = elements[si];
                                 }
 
                                 size = graphics.MeasureString(str, strFont);
@@ -1027,7 +1026,7 @@ namespace Calvetix.XB.Epma.Data
                                 }
                                 else
                                 {
-                                    graphics.DrawString(str, strFont, strBrush, new PointF(RES_OPTIONQLADDWIDTH + base_width, graphLocY));
+                                    graphics.DrawString(str, strFont, strBrush, new PointF(elementsX + base_width, graphLocY));
                                     base_width += (int)size.Width;
                                 }
                             }
@@ -1039,18 +1038,18 @@ namespace Calvetix.XB.Epma.Data
                 {
                     if (!string.IsNullOrEmpty(this.drawProps.OptionDisplay1.Class1Elements))
                     {
-                        graphics.DrawString(this.drawProps.OptionDisplay1.Class1Elements, strFont, strBrush, new PointF(basePosY1 + 6, graphLocY));
+                        graphics.DrawString(this.drawProps.OptionDisplay1.Class1Elements, strFont, strBrush, new PointF(basePosX + 6, graphLocY));
                         graphLocY = graphLocY + strFont.Height + LINEGAP;
                     }
                     if (!string.IsNullOrEmpty(this.drawProps.OptionDisplay1.Class2Elements))
                     {
-                        graphics.DrawString(this.drawProps.OptionDisplay1.Class2Elements, strFont, strBrush, new PointF(basePosY1 + 6, graphLocY));
+                        graphics.DrawString(this.drawProps.OptionDisplay1.Class2Elements, strFont, strBrush, new PointF(basePosX + 6, graphLocY));
                         graphLocY = graphLocY + strFont.Height + LINEGAP;
                     }
 
                     if (!string.IsNullOrEmpty(this.drawProps.OptionDisplay1.Class3Elements))
                     {
-                        graphics.DrawString(this.drawProps.OptionDisplay1.Class3Elements, strFont, strBrush, new PointF(basePosY1 + 6, graphLocY));
+                        graphics.DrawString(this.drawProps.OptionDisplay1.Class3Elements, strFont, strBrush, new PointF(basePosX + 6, graphLocY));
                         graphLocY = graphLocY + strFont.Height + LINEGAP;
                     }
                 }
@@ -1062,18 +1061,18 @@ namespace Calvetix.XB.Epma.Data
             if (this.drawProps.Type)
             {
                 int LINEGAP = (int)Math.Round((strFont.Height / 4.0)); // 数行ごとに行を空ける
-                int basePosY2 = graphLocX; // 検出元素情報の文字位置
+                int basePosX = graphLocX; // 検出元素情報の文字位置
                 if (this.drawProps.MultiDisplay.Type != WaveDisplayType.Display)
                 {
-                    basePosY2 = basePosY2 + 70;
+                    basePosX = basePosX + 70;
                 }
                 else
                 {
-                    basePosY2 = basePosY2 + 20;
+                    basePosX = basePosX + 20;
                 }
                 SolidBrush strBrush = new SolidBrush(this.drawProps.GraphDisplay.AxisColor);
                 SizeF size = graphics.MeasureString(this.drawProps.OptionDisplay1.Method, strFont);
-                graphics.DrawString(this.drawProps.OptionDisplay1.Method, strFont, strBrush, new PointF(basePosY2, graphLocY));
+                graphics.DrawString(this.drawProps.OptionDisplay1.Method, strFont, strBrush, new PointF(basePosX, graphLocY));
                 graphLocY = graphLocY + (int)Math.Ceiling(size.Height) + LINEGAP;
 
                 int STARTY = 0; // 検出元素情報座標
@@ -1140,8 +1139,7 @@ namespace Calvetix.XB.Epma.Data
                     double dITH_sum = 0.0;  // I/I0の合計値
                     for (int i = 0; i < this.drawProps.OptionDisplay1.QuantitizeResults.Count; i++)
                     {
-                        string[] str = new string[9];
-                        str = RemoveExtraSpaces(this.drawProps.OptionDisplay1.QuantitizeResults[i].QuantitizeResult).Split(' ');
+                        string[] str = RemoveExtraSpaces(this.drawProps.OptionDisplay1.QuantitizeResults[i].QuantitizeResult).Split(' ');
                         posart1.Add(str[0]);
                         largest1.Add(graphics.MeasureString(str[0], strFont).Width);
 
@@ -1275,7 +1273,7 @@ namespace Calvetix.XB.Epma.Data
 
                     Pen p = new Pen(Color.Black);
                     p.DashStyle = DashStyle.Dash;
-                    graphics.DrawLine(p, new Point(basePosY2, graphLocY), new Point(basePosY2 + max_width, graphLocY));
+                    graphics.DrawLine(p, new Point(basePosX, graphLocY), new Point(basePosX + max_width, graphLocY));
                     STARTY = STARTY + LINEGAP;
 
                     int Save_STARTY = STARTY;
@@ -1289,11 +1287,11 @@ namespace Calvetix.XB.Epma.Data
                         {
                             s = "  ";
                         }
-                        STARTY = DrawColItem(graphics, strFont, graphLocY, LINEGAP, strBrush, STARTY, cnt, basePosY2, p, i, s + str, line_max_width, false);
+                        STARTY = DrawColItem(graphics, strFont, graphLocY, LINEGAP, strBrush, STARTY, cnt, basePosX, p, i, s + str, line_max_width, false);
                     }
 
                     STARTY = Save_STARTY;
-                    int line_base_width = basePosY2 + (int)largest1[largest1.Count - 1] + 15;
+                    int line_base_width = basePosX + (int)largest1[largest1.Count - 1] + 15;
                     for (int i = 0; i < posart2.Count; i++)
                     {
                         string str = posart2[i];
@@ -1448,18 +1446,18 @@ namespace Calvetix.XB.Epma.Data
         {
             string retVal = "";
 
-            // flag initialized with first character
-            char flag = str[0];
+            // previous initialized with first character
+            char previous = str[0];
             for (int i = 0; i < str.Length; i++)
             {
 
-                if (flag == ' ' && str[i] == ' ')
+                if (previous == ' ' && str[i] == ' ')
                     continue;
 
                 else
                 {
                     retVal += str[i].ToString();
-                    flag = str[i];
+                    previous = str[i];
                 }
             }
 
@@ -1478,9 +1476,9 @@ namespace Calvetix.XB.Epma.Data
                     int dataIndex = this.drawProps.SpectrumDisp[i].dataIndex;
 
                     DataQL ql = base.dataList[dataIndex] as DataQL;
-                    string s3 = Calvetix.XB.Epma.Properties.Resources.DataName;
-                    s3 = s3 + ql.GetCrystal().Type.ToString();
-                    graphics.DrawString(s3, strFont, new SolidBrush(Color.Black), point);
+                    string dataNameText = Calvetix.XB.Epma.Properties.Resources.DataName;
+                    dataNameText = dataNameText + ql.GetCrystal().Type.ToString();
+                    graphics.DrawString(dataNameText, strFont, new SolidBrush(Color.Black), point);
                     return;
                 }
             }
@@ -1553,7 +1551,7 @@ namespace Calvetix.XB.Epma.Data
                 {
                     this.defaultFont.Dispose();
                 }
-                this.defaultFont = new Font(this.drawProps.FontName, (float)this.drawProps.DefaultFontHeight);
+                this.defaultFont = new Font(this.drawProps.FontName, this.drawProps.DefaultFontHeight);
 
                 this.SortDisplaySpectrum(this.drawProps);
                 this.PrepareTargetSpectrum(g);
@@ -1591,15 +1589,15 @@ namespace Calvetix.XB.Epma.Data
             }
             else
             {
-                DataQL m_Data = this.FindMatch(qlType) as DataQL;
-                if (null == m_Data)
+                DataQL qlData = this.FindMatch(qlType) as DataQL;
+                if (null == qlData)
                 {
                     return false;
                 }
-                DrawParams dp = m_Data.CreateViewListDrawParams(g, width, height);
+                DrawParams dp = qlData.CreateViewListDrawParams(g, width, height);
 
                 dp.WaveFormType = (WaveformType)qlType.GraphicType;
-                m_Data.DrawGraphQL(g, width, height, dp, null);
+                qlData.DrawGraphQL(g, width, height, dp, null);
             }
 
             return true;
@@ -1619,8 +1617,7 @@ namespace Calvetix.XB.Epma.Data
                     double wlNext = multiDispProp.SpectrumDisp[j + 1].WavelengthStart.RawValue;
                     if (wlFirst > wlNext)
                     {
-                        SpectrumDispProp sort = new SpectrumDispProp();
-                        sort = multiDispProp.SpectrumDisp[j + 1];
+                        SpectrumDispProp sort = multiDispProp.SpectrumDisp[j + 1];
                         multiDispProp.SpectrumDisp.RemoveAt(j + 1);
                         multiDispProp.SpectrumDisp.Insert(j, sort);
                     }
@@ -1771,8 +1768,7 @@ namespace Calvetix.XB.Epma.Data
                     Qn_Format = "F" + qlConfig.ApplicationDispSettings.ElementIdentification.QNValueDigit;
                 }
 
-                List<QNResultProp> resultlist = new List<QNResultProp>();
-                resultlist = QNProcess.GetSortedResult();
+                List<QNResultProp> resultlist = QNProcess.GetSortedResult();
 
                 if (_multiDisplayProp.MultiDisplay.Type == WaveDisplayType.Display)
                 {
@@ -1807,20 +1803,20 @@ namespace Calvetix.XB.Epma.Data
                             rslt.QuantitizeResult = rslt.QuantitizeResult + " " + result.KRatio.ToString("F5");
                             rslt.QuantitizeResult = rslt.QuantitizeResult + " " + result.WeightRatioNorm.ToString(Qn_Format);
 
-                            string ch64 = string.Empty;
+                            string ratioText = string.Empty;
                             if ((QNProcess.Calculation.Intensity == QNIntensityType.NMeas_NBkg || QNProcess.Calculation.Intensity == QNIntensityType.NMeas)
                                 && QNProcess.Calculation.AdditionalInfo && QNProcess.Calculation.Mole || QNProcess.Calculation.Intensity == QNIntensityType.NetNormalization)
                             {
-                                ch64 = result.MolRatio.ToString(Qn_Format);
+                                ratioText = result.MolRatio.ToString(Qn_Format);
                             }
                             if ((QNProcess.Calculation.Intensity == QNIntensityType.NMeas_NBkg || QNProcess.Calculation.Intensity == QNIntensityType.NMeas)
                                 && QNProcess.Calculation.AdditionalInfo && !QNProcess.Calculation.Mole || QNProcess.Calculation.Intensity == QNIntensityType.NIMeas_NIStd)
                             {
-                                ch64 = result.AtomicRatio.ToString(Qn_Format);
+                                ratioText = result.AtomicRatio.ToString(Qn_Format);
                             }
-                            if (ch64 != string.Empty)
+                            if (ratioText != string.Empty)
                             {
-                                rslt.QuantitizeResult = rslt.QuantitizeResult + " " + ch64;
+                                rslt.QuantitizeResult = rslt.QuantitizeResult + " " + ratioText;
                             }
 
                             _optionDisplayProp1.QuantitizeResults.Add(rslt);
@@ -1857,20 +1853,20 @@ namespace Calvetix.XB.Epma.Data
                             rslt.QuantitizeResult = rslt.QuantitizeResult + " " + result.KRatio.ToString("F5");
                             rslt.QuantitizeResult = rslt.QuantitizeResult + " " + result.WeightRatioNorm.ToString(Qn_Format);
 
-                            string ch64 = string.Empty;
+                            string ratioText = string.Empty;
                             if ((QNProcess.Calculation.Intensity == QNIntensityType.NMeas_NBkg || QNProcess.Calculation.Intensity == QNIntensityType.NMeas)
                                 && QNProcess.Calculation.AdditionalInfo && QNProcess.Calculation.Mole || QNProcess.Calculation.Intensity == QNIntensityType.NetNormalization)
                             {
-                                ch64 = result.MolRatio.ToString(Qn_Format);
+                                ratioText = result.MolRatio.ToString(Qn_Format);
                             }
                             if ((QNProcess.Calculation.Intensity == QNIntensityType.NMeas_NBkg || QNProcess.Calculation.Intensity == QNIntensityType.NMeas)
                                 && QNProcess.Calculation.AdditionalInfo && !QNProcess.Calculation.Mole || QNProcess.Calculation.Intensity == QNIntensityType.NIMeas_NIStd)
                             {
-                                ch64 = result.AtomicRatio.ToString(Qn_Format);
+                                ratioText = result.AtomicRatio.ToString(Qn_Format);
                             }
-                            if (ch64 != string.Empty)
+                            if (ratioText != string.Empty)
                             {
-                                rslt.QuantitizeResult = rslt.QuantitizeResult + " " + ch64;
+                                rslt.QuantitizeResult = rslt.QuantitizeResult + " " + ratioText;
                             }
 
                             if (QNProcess.Quantitize.Method == QuantitizeMethod.SinglePhase)
@@ -1904,14 +1900,13 @@ namespace Calvetix.XB.Epma.Data
         //演算処理
         public bool SpectralCalculation(SpectralCalcProp props)
         {
-            int count = 0;
 
             SpectralCalcProp calcProps = new SpectralCalcProp();
             props.CopyTo(calcProps);
 
             //DataCalcLib
             DataCalcLib lib = new DataCalcLib(DataCalcLib.DataType.XRayProfile);
-            count = 5;
+            int count = 5;
             lib.SetDataNumber(count);
             lib.SetBaseData(1);//Displayしているスペクトル
             string expression = null;
@@ -2003,9 +1998,9 @@ namespace Calvetix.XB.Epma.Data
                     }
 
                     length = (dataList_[i] as DataQL).GetWavelengthArray().Length;
-                    double[] vs = new double[(dataList_[i] as DataQL).GetWavelengthArray().Length];
+                    double[] wavelength = new double[(dataList_[i] as DataQL).GetWavelengthArray().Length];
                     double[] intensity = new double[length];
-                    (dataList_[i] as DataQL).GetWavelengthArray().CopyTo(vs, 0);
+                    (dataList_[i] as DataQL).GetWavelengthArray().CopyTo(wavelength, 0);
                     (dataList_[i] as DataQL).GetIntensityArray(WaveformType.Original, "").CopyTo(intensity, 0);
                     double samplingTime = 1;
                     if (calcProps.AxisUnit == "cps" && (dataList_[i] as DataQL).DwellTime() > 0.0000001)
@@ -2017,11 +2012,11 @@ namespace Calvetix.XB.Epma.Data
                     List<double> iten = new List<double>();
                     for (int j = 0; j < length; j++)
                     {
-                        if (vs[j] <= 0)
+                        if (wavelength[j] <= 0)
                         {
                             break;
                         }
-                        value.Add(vs[j]);
+                        value.Add(wavelength[j]);
                         intensity[j] = intensity[j] / samplingTime;
                         iten.Add(intensity[j]);
                     }
@@ -2035,8 +2030,8 @@ namespace Calvetix.XB.Epma.Data
             }
             lib.StartCalculation();
 
-            bool flag = lib.GetResultData(ref lencal, ref calcWavelength, ref calcIntensity);
-            if (flag)
+            bool invalidResult = lib.GetResultData(ref lencal, ref calcWavelength, ref calcIntensity);
+            if (invalidResult)
             {
                 ResMan.ShowMsgBox(Calvetix.XB.Epma.Properties.Resources.MessageErrorZeroDevide);
                 return false;
@@ -2090,8 +2085,8 @@ namespace Calvetix.XB.Epma.Data
                 this.defaultFont.Dispose();
             }
 
-            int num = (int)ConfigService.Provider.SysGlobal.GraphFontSize;
-            this.defaultFont = new Font(ConfigService.Provider.SysGlobal.GraphFontName, (float)(num == 0 ? 9 : num));
+            int graphFontSize = (int)ConfigService.Provider.SysGlobal.GraphFontSize;
+            this.defaultFont = new Font(ConfigService.Provider.SysGlobal.GraphFontName, graphFontSize == 0 ? DEFAULTFONTSIZE : graphFontSize);
 
             int[] calculation = new int[props.SpectrumData.Count];
             int iPrivateProfileNumber = 0;
@@ -2497,11 +2492,11 @@ namespace Calvetix.XB.Epma.Data
             {
                 if (j == this.dataList[0].Channel - 1)
                 {
-                    measureSeqProp[(CondMeasureSeqProp.Item)j] = (Int32)0;
+                    measureSeqProp[(CondMeasureSeqProp.Item)j] = 0;
                 }
                 else
                 {
-                    measureSeqProp[(CondMeasureSeqProp.Item)j] = (Int32)(-1);
+                    measureSeqProp[(CondMeasureSeqProp.Item)j] = -1;
                 }
             }
             condSTProp.Sequences.Add(measureSeqProp);
