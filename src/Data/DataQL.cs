@@ -109,7 +109,7 @@ namespace Calvetix.XB.Epma.Data
 
             DataProp = new QLDataProcProp();
             appQLUserProp.QLGraphDisp.CopyTo(_workGraphSettingProp);
-            ((DataProp as QLDataProcProp).QLProcess as QLProcessProp).CopyTo(_workQLProcessProp);
+            (DataProp as QLDataProcProp).QLProcess.CopyTo(_workQLProcessProp);
 
             graphQL = new GraphQL();
             graphQLViewList = new GraphQLViewList();
@@ -117,7 +117,7 @@ namespace Calvetix.XB.Epma.Data
             measureState = Measure.NotMeasure;
             graphQLViewQL = new GraphQLViewQL();
 
-            _stepValue = (double)10;
+            _stepValue = 10;
         }
 
         #endregion Constructor
@@ -511,13 +511,11 @@ namespace Calvetix.XB.Epma.Data
                 intMaxDrawCharWidth = 8;
             }
 
-            SizeF width6CharSize = new SizeF();
-            SizeF wlUnitWidth = new SizeF();
 
-            using (Font bodyFont = new Font(fontFamily, (int)(intMaxDrawCharWidth)))
+            using (Font bodyFont = new Font(fontFamily, intMaxDrawCharWidth))
             {
-                width6CharSize = graphics.MeasureString("000000", bodyFont);
-                wlUnitWidth = graphics.MeasureString("(" + ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString() + ")", bodyFont);
+                SizeF width6CharSize = graphics.MeasureString("000000", bodyFont);
+                SizeF wlUnitSize = graphics.MeasureString("(" + ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString() + ")", bodyFont);
 
                 int viewListLocX = intMaxDrawCharWidth * 3;
                 if (viewListLocX <= width6CharSize.Width + 5)
@@ -529,8 +527,8 @@ namespace Calvetix.XB.Epma.Data
                 {
                     viewListLocY = (int)(width6CharSize.Height) + 7;
                 }
-                int viewListMaxX = (int)(wlUnitWidth.Width) + 3;
-                int viewListMaxY = (int)(wlUnitWidth.Height) + 3;
+                int viewListMaxX = (int)(wlUnitSize.Width) + 3;
+                int viewListMaxY = (int)(wlUnitSize.Height) + 3;
                 viewListMaxY += (int)(width6CharSize.Height * 0.5);
 
                 int drawWidth = width - (viewListLocX + viewListMaxX);
@@ -550,12 +548,12 @@ namespace Calvetix.XB.Epma.Data
             SpectrumDispProp spectProp = (DataProp as QLDataProcProp).Spectrum;
             param.LineColor = spectProp.SpectrumLineColor;
             param.LineStyle = spectProp.SpectrumLineStyle;
-            param.XMin = (double)spectProp.WavelengthEnd.GetValue(WavelengthUnit.AA);
-            param.XMax = (double)spectProp.WavelengthStart.GetValue(WavelengthUnit.AA);
-            param.YMax = (double)spectProp.IntensityFS;
-            param.YMin = (double)spectProp.IntensityBG;
+            param.XMin = spectProp.WavelengthEnd.GetValue(WavelengthUnit.AA);
+            param.XMax = spectProp.WavelengthStart.GetValue(WavelengthUnit.AA);
+            param.YMax = spectProp.IntensityFS;
+            param.YMin = spectProp.IntensityBG;
             param.PeakColor = spectProp.PeakLabelColor;
-            param.PeakFontSize = (float)spectProp.PeakLabelFontSize;
+            param.PeakFontSize = spectProp.PeakLabelFontSize;
             param.BackColor = AppQLUserProp.GraphDispSettings.GraphInBkgColor;
             param.BorderColor = AppQLUserProp.GraphDispSettings.AxisColor;
             param.GridColor = AppQLUserProp.GraphDispSettings.GridColor;
@@ -622,7 +620,7 @@ namespace Calvetix.XB.Epma.Data
             DrawData drawData = new DrawData();
             drawData.SetColor(param.LineColor);
             drawData.SetLineStyle(param.LineStyle);
-            drawData.SetOrigin(new PointF((float)param.Coord.X, (float)param.Coord.Y));
+            drawData.SetOrigin(new PointF(param.Coord.X, param.Coord.Y));
             drawData.SetXValues(xValues);
             drawData.SetYData(yValues);
             drawData.SetWidth(param.Coord.Width);
@@ -843,10 +841,10 @@ namespace Calvetix.XB.Epma.Data
                     enviromentWLUnit = Calvetix.XB.Epma.Types.WavelengthUnit.EV;
                 }
 
-                Calvetix.XB.Epma.Types.IntensityType enviromentInValue = Calvetix.XB.Epma.Types.IntensityType.kcps;
+                Calvetix.XB.Epma.Types.IntensityType enviromentIntUnit = Calvetix.XB.Epma.Types.IntensityType.kcps;
                 if (param.IntUnit.ToString() == Calvetix.XB.Epma.Types.IntensityType.cps.ToString())
                 {
-                    enviromentInValue = Calvetix.XB.Epma.Types.IntensityType.cps;
+                    enviromentIntUnit = Calvetix.XB.Epma.Types.IntensityType.cps;
                 }
 
                 for (int i = 0; i < peakNames.Length; i++)
@@ -870,8 +868,8 @@ namespace Calvetix.XB.Epma.Data
                         peakPosition.EndWL = Wavelength.ConvertTo(param.XMin, enviromentWLUnit, WavelengthUnit.AA);
                         peakPosition.RPx = (float)Wavelength.ConvertTo(peakWL[i], enviromentWLUnit, WavelengthUnit.AA);
 
-                        double max = (double)param.YMax;
-                        double min = (double)param.YMin;
+                        double max = param.YMax;
+                        double min = param.YMin;
                         double rpy = peakInt[i];
                         if (param.ScaleType == IntensityScaleTypes.LOG)
                         {
@@ -879,7 +877,7 @@ namespace Calvetix.XB.Epma.Data
                             min = Math.Pow(10.0, min);
                             rpy = (float)Math.Pow(10.0, rpy);
                         }
-                        if (enviromentInValue == IntensityType.cps)
+                        if (enviromentIntUnit == IntensityType.cps)
                         {
                             max = max * DwellTime();
                             min = min * DwellTime();
@@ -897,7 +895,7 @@ namespace Calvetix.XB.Epma.Data
                     }
                 }
 
-                peakStrings.SetOrigin(new PointF((float)param.Coord.X, (float)param.Coord.Y));
+                peakStrings.SetOrigin(new PointF(param.Coord.X, param.Coord.Y));
                 peakStrings.SetOriginWidthHeight(param.Coord.Width, param.Coord.Height);
                 PointF[] AreaPoints = param.GraphicsPath.GetPoint();
                 System.Drawing.Drawing2D.GraphicsPath GraphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
@@ -1099,7 +1097,6 @@ namespace Calvetix.XB.Epma.Data
                 #region ViewType.ViewQL
                 case ViewType.ViewQL:
 
-                    QLProcessProp drawdp = qlprops;
 
                     // 波長単位、強度単位、WavelengthShift値をDispSetting画面より取得し企画側に渡す
                     props.WLUnit = ServiceBase<ConfigService>.Provider.SysEnv.Application.WLUnit.ToString();
@@ -1142,7 +1139,7 @@ namespace Calvetix.XB.Epma.Data
                             rawdata.Smoothed.CopyTo(yValues, 0);
                             break;
                         case WaveformType.LSPMOD:
-                            if (drawdp.WaveFormProcess.BaseLineCalc == true)
+                            if (qlprops.WaveFormProcess.BaseLineCalc == true)
                             {
                                 rawdata.BaselineRemoved.CopyTo(yValues, 0);
                             }
@@ -1179,11 +1176,10 @@ namespace Calvetix.XB.Epma.Data
                 #region ViewType.SpectrumExtract
                 case ViewType.SpectrumExtract:
 
-                    QLProcessProp go = qlprops;
 
                     this.yValues = new double[rawdata.Intensity.Length];
 
-                    switch (go.WaveformType)
+                    switch (qlprops.WaveformType)
                     {
                         case WaveTypes.Raw:
                             rawdata.Intensity.CopyTo(yValues, 0);
@@ -1192,7 +1188,7 @@ namespace Calvetix.XB.Epma.Data
                             rawdata.Smoothed.CopyTo(yValues, 0);
                             break;
                         case WaveTypes.BGRemoval:
-                            if (go.WaveFormProcess.BaseLineCalc == true)
+                            if (qlprops.WaveFormProcess.BaseLineCalc == true)
                             {
                                 rawdata.BaselineRemoved.CopyTo(yValues, 0);
                             }
@@ -1227,7 +1223,7 @@ namespace Calvetix.XB.Epma.Data
 
                     // ピーク名描画位置を再設定
                     #region Ver10.20.00_QLData設計書 集計結果レポート印刷 needUpdate check
-                    graphSpectExt.SetPeakList(go, props);
+                    graphSpectExt.SetPeakList(qlprops, props);
                     #endregion
 
                     graphSpectExt.Draw(graphics, width, height);
@@ -1389,8 +1385,8 @@ namespace Calvetix.XB.Epma.Data
                            ref outWL, ref outInten);
                 {
                     // PKSearchUDefPitch(再設定したPitch値)を再計算する。
-                    double inValue = (double)xray.PKSearchWLMax.GetValue(Types.Wavelength.EnvironmentUnit) - (double)xray.PKSearchWLMin.GetValue(Types.Wavelength.EnvironmentUnit);
-                    xray.PKSearchUDefPitch.SetValue(inValue / outWL.Length, Types.Wavelength.EnvironmentUnit);
+                    double searchRangeWidth = xray.PKSearchWLMax.GetValue(Types.Wavelength.EnvironmentUnit) - xray.PKSearchWLMin.GetValue(Types.Wavelength.EnvironmentUnit);
+                    xray.PKSearchUDefPitch.SetValue(searchRangeWidth / outWL.Length, Types.Wavelength.EnvironmentUnit);
                     st.XRays.Add(xray);
                     // 再試作版(10.15.00)と同じファイル名で_stx/_confファイルを作成する
                     FileStream fs = MeasureSimulate.CreateST(sampleProp, st, outWL, outInten, dirPath);
@@ -1411,10 +1407,10 @@ namespace Calvetix.XB.Epma.Data
             MultiDisplaySettingsProp props = new MultiDisplaySettingsProp();
             mprops.CopyTo(props);
 
-            graphQL.SetOrigin(new PointF((float)props.CoordinateProp.X, (float)props.CoordinateProp.Y));
+            graphQL.SetOrigin(new PointF(props.CoordinateProp.X, props.CoordinateProp.Y));
             graphQL.SetWidth(props.CoordinateProp.Width);
             graphQL.SetHeight(props.CoordinateProp.Height);
-            graphQL.SetXValuesXminXmax(rawdata.Wavelength, (double)props.SpectrumDisp[0].WavelengthEnd.GetValue(WavelengthUnit.AA), (double)(props.SpectrumDisp[0].WavelengthStart.GetValue(WavelengthUnit.AA)));
+            graphQL.SetXValuesXminXmax(rawdata.Wavelength, props.SpectrumDisp[0].WavelengthEnd.GetValue(WavelengthUnit.AA), props.SpectrumDisp[0].WavelengthStart.GetValue(WavelengthUnit.AA));
             graphQL.SetYValuesYminYmax(rawdata.Intensity, props.SpectrumDisp[0].IntensityBG, props.SpectrumDisp[0].IntensityFS);
             graphQL.SetDataLineColor(props.SpectrumDisp[0].SpectrumLineColor);
             graphQL.Draw(g, width, height);
@@ -1688,11 +1684,11 @@ namespace Calvetix.XB.Epma.Data
             if ( ServiceBase<ConfigService>.Provider.ChannelCrystals.ContainsKey(crystal.Channel)
                     && ServiceBase<ConfigService>.Provider.ChannelCrystals[this.Channel].ContainsKey(crystal.Dir) )
             {
-                double pitch = (double)(crystal.PitchWL.GetValue(WavelengthUnit.AA));
-                double w = (double)ServiceBase<ConfigService>.Provider.ChannelCrystals[crystal.Channel][crystal.Dir].Parameter.BasePKRange.GetValue(WavelengthUnit.AA);
+                double pitch = crystal.PitchWL.GetValue(WavelengthUnit.AA);
+                double basePeakRange = ServiceBase<ConfigService>.Provider.ChannelCrystals[crystal.Channel][crystal.Dir].Parameter.BasePKRange.GetValue(WavelengthUnit.AA);
                 if (pitch != 0.0)
                 {
-                    defaultValue = (int)(w / pitch);
+                    defaultValue = (int)(basePeakRange / pitch);
                 }
             }
 
@@ -1752,7 +1748,7 @@ namespace Calvetix.XB.Epma.Data
                 rawdata.Wavelength = new double[datacount];
             }
             CondQLCrystalProp crystal = this.GetCrystal();
-            (DataProp as QLDataProcProp).Spectrum.WavelengthEnd = (Wavelength)crystal.EndWL.Clone();
+            (DataProp as QLDataProcProp).Spectrum.WavelengthEnd = crystal.EndWL.Clone();
             (DataProp as QLDataProcProp).QLProcess.SpectrumDisp.EndWL = crystal.EndWL.GetValue(WavelengthUnit.AA);
 
         }
@@ -1975,7 +1971,7 @@ namespace Calvetix.XB.Epma.Data
                 return false;
             }
 
-            QLProcessProp prop = (this.DataProp as QLDataProcProp).QLProcess as QLProcessProp;
+            QLProcessProp prop = (this.DataProp as QLDataProcProp).QLProcess;
             if (prop.WaveFormProcess.Smoothing == false)
             {
                 return false;
@@ -2155,47 +2151,47 @@ namespace Calvetix.XB.Epma.Data
             }
 
             // ピークサーチ処理
-            List<WaveformLib.PeakSearchData1600> lpr =
+            List<WaveformLib.PeakSearchData1600> peakResults =
                                Calvetix.XB.Epma.MathLib
                                    .WaveformLib
                                    .PeakSearch(rangeLeng, sensitivity, props.PeakSearch.BGSearchRange, this.rawdata.Smoothed, this.rawdata.Smoothed);
 
-            bool baselineClear = props.PeakSearch.PeakSearchRange;
-            double predWL = props.SpectrumDisp.StrtWL;
-            double crntWL = props.SpectrumDisp.EndWL;
+            bool clearAllPeaks = props.PeakSearch.PeakSearchRange;
+            double startWL = props.SpectrumDisp.StrtWL;
+            double endWL = props.SpectrumDisp.EndWL;
             bool isFind = true;
             int peakIndex = -1;
 
             // ピーク範囲外にある削除対象となるピークを削除する。
-            if (baselineClear == false)
+            if (clearAllPeaks == false)
             {
-                RemovePeaks(predWL, crntWL, props);
+                RemovePeaks(startWL, endWL, props);
             }
             else
             {
                 props.PeakLists.Clear();
             }
 
-            if (lpr == null)
+            if (peakResults == null)
             {
                 return props.PeakLists;
             }
 
             // ピークサーチ結果を表示する。
-            for (int index = 0; index < lpr.Count; index++)
+            for (int index = 0; index < peakResults.Count; index++)
             {
                 // ピーク座標に相当する情報を作る。
                 PeakListProp peakParam = new PeakListProp();
-                peakParam.PeakPos = lpr[index].PeakPos;
-                peakParam.RtHalfMarginPos = lpr[index].HWRPos;
-                peakParam.LeftHalfMarginPos = lpr[index].HWLPos;
-                peakParam.PkIntensity = rawdata.Smoothed[lpr[index].PeakPos];
-                peakParam.BGIntensity = (double)(lpr[index].dBgInt);
+                peakParam.PeakPos = peakResults[index].PeakPos;
+                peakParam.RtHalfMarginPos = peakResults[index].HWRPos;
+                peakParam.LeftHalfMarginPos = peakResults[index].HWLPos;
+                peakParam.PkIntensity = rawdata.Smoothed[peakResults[index].PeakPos];
+                peakParam.BGIntensity = peakResults[index].dBgInt;
                 peakParam.NetIntensity = peakParam.PkIntensity - peakParam.BGIntensity;
                 peakParam.PeakWL = rawdata.Wavelength[peakParam.PeakPos];
 
-                int BgMinus = lpr[index].BGMinusPos;
-                int BgPlus = lpr[index].BGPlusPos;
+                int BgMinus = peakResults[index].BGMinusPos;
+                int BgPlus = peakResults[index].BGPlusPos;
                 peakParam.BGPlusWL = rawdata.Wavelength[BgPlus];
                 peakParam.BGMinusWL = rawdata.Wavelength[BgMinus];
                 peakParam.BGPlusInten = rawdata.Smoothed[BgPlus];
@@ -2213,9 +2209,9 @@ namespace Calvetix.XB.Epma.Data
                 peakParam.Class = 0;
 
                 // 描画範囲のピークか？
-                if (!baselineClear)
+                if (!clearAllPeaks)
                 {
-                    if (peakParam.PeakWL <= predWL && peakParam.PeakWL >= crntWL)
+                    if (peakParam.PeakWL <= startWL && peakParam.PeakWL >= endWL)
                     {// 描画範囲内
                         if (isFind)
                         {// 挿入位置を見つけたら isFind = false
@@ -2287,7 +2283,7 @@ namespace Calvetix.XB.Epma.Data
         {
             get
             {
-                return ((DataProp as QLDataProcProp).QLProcess as QLProcessProp).PeakLists;
+                return (DataProp as QLDataProcProp).QLProcess.PeakLists;
             }
         }
         #endregion Front measure Events
@@ -2529,8 +2525,8 @@ namespace Calvetix.XB.Epma.Data
             double max = -1;
             for (int i = 0; i < rawdata.Intensity.Length; i++)
             {
-                if (rawdata.Wavelength[i] <= (double)start.GetValue(WavelengthUnit.AA) &&
-                    rawdata.Wavelength[i] >= (double)end.GetValue(WavelengthUnit.AA)
+                if (rawdata.Wavelength[i] <= start.GetValue(WavelengthUnit.AA) &&
+                    rawdata.Wavelength[i] >= end.GetValue(WavelengthUnit.AA)
                     )
                 {
                     if (max < rawdata.Intensity[i])
@@ -2564,13 +2560,13 @@ namespace Calvetix.XB.Epma.Data
 
                     //Peak Positionクリア処理が動く際、経過情報として存在するProps_QLを用いて
                     //ピーク数チェック
-                    if (((DataProp as QLDataProcProp).QLProcess as QLProcessProp).Peakpos == null
-                        || ((DataProp as QLDataProcProp).QLProcess as QLProcessProp).PeakLists == null
-                        || ((DataProp as QLDataProcProp).QLProcess as QLProcessProp).PeakLists.Count != ((DataProp as QLDataProcProp).QLProcess as QLProcessProp).Peakpos.Count)
+                    if ((DataProp as QLDataProcProp).QLProcess.Peakpos == null
+                        || (DataProp as QLDataProcProp).QLProcess.PeakLists == null
+                        || (DataProp as QLDataProcProp).QLProcess.PeakLists.Count != (DataProp as QLDataProcProp).QLProcess.Peakpos.Count)
                     {
-                        ((DataProp as QLDataProcProp).QLProcess as QLProcessProp).Peakpos.Clear();
+                        (DataProp as QLDataProcProp).QLProcess.Peakpos.Clear();
 
-                        foreach (var item in ((DataProp as QLDataProcProp).QLProcess as QLProcessProp).PeakLists)
+                        foreach (var item in (DataProp as QLDataProcProp).QLProcess.PeakLists)
                         {
                             PeakPosProp peakPos = new PeakPosProp();
                             (DataProp as QLDataProcProp).QLProcess.Peakpos.Add(peakPos);
@@ -2744,12 +2740,12 @@ namespace Calvetix.XB.Epma.Data
 
             FileOut_Report.BeginData();
             // 波長(Ang)や強度などを切替可能なため、最大文字数を取得する
-            int maxLengthWand = GetArrayMaxLength(this.rawdata.Wavelength);
-            int maxLengthInart = GetArrayMaxLength(this.rawdata.Intensity);
+            int maxLengthWavelength = GetArrayMaxLength(this.rawdata.Wavelength);
+            int maxLengthIntensity = GetArrayMaxLength(this.rawdata.Intensity);
 
             // 見出しをRowStringDataに格納する
-            FileOut_Report.AddHeader(reportSpaceBuf + wavelength, maxLengthWand + 2);
-            FileOut_Report.AddHeader(reportSpaceBuf + Intensity, maxLengthInart + maxLengthInart);
+            FileOut_Report.AddHeader(reportSpaceBuf + wavelength, maxLengthWavelength + 2);
+            FileOut_Report.AddHeader(reportSpaceBuf + Intensity, maxLengthIntensity + maxLengthIntensity);
             string[] titleRow = FileOut_Report.TitleRow.Split('\n');
             for (int i = 0; i < titleRow.Length - 1; i++)
             {
@@ -2757,12 +2753,12 @@ namespace Calvetix.XB.Epma.Data
             }
             returnList.AddRange(titleRow);
 
-            int craftInnit = 1;
-            string craftFormat = "F4";
+            int wavelengthDivisor = 1;
+            string wavelengthFormat = "F4";
             if (Wavelength.EnvironmentUnit == WavelengthUnit.NM)
             {
-                craftInnit = 10;
-                craftFormat = "F5";
+                wavelengthDivisor = 10;
+                wavelengthFormat = "F5";
             }
 
             for (int i = 0; i < rawdata.Intensity.Length; i++)
@@ -2777,7 +2773,7 @@ namespace Calvetix.XB.Epma.Data
                 FileOut_Report.BeginData();
 
                 //Add
-                FileOut_Report.AddData(reportSpaceBuf + (rawdata.Wavelength[i] / craftInnit).ToString(craftFormat, CultureInfo.InvariantCulture), TextTableAlign.Right);
+                FileOut_Report.AddData(reportSpaceBuf + (rawdata.Wavelength[i] / wavelengthDivisor).ToString(wavelengthFormat, CultureInfo.InvariantCulture), TextTableAlign.Right);
                 //Add
                 FileOut_Report.AddData(reportSpaceBuf + rawdata.Intensity[i].ToString("F2", CultureInfo.InvariantCulture), TextTableAlign.Right);
                 FileOut_Report.EndData();
