@@ -162,7 +162,7 @@ namespace Calvetix.XB.Epma.Data.QLProps
         {
             get
             {
-                if (Element == 0)
+                if (Element == Element.None)
                 {
                     return string.Empty;
                 }

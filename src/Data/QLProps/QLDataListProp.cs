@@ -315,12 +315,12 @@ namespace Calvetix.XB.Epma.Data.QLProps
             zafCondition.WaterInclusion = qnProcess.Quantitize.WaterInclusion;   // 含水率を反映するならTRUE
 
             //coating 
-            List<Element> list = new List<Element>();
+            List<Element> excludedElements = new List<Element>();
             foreach (CondQuantitizeCoatingProp coating in qnProcess.Quantitize.CoatingElements)
             {
-                if (!list.Contains(coating.Element))
+                if (!excludedElements.Contains(coating.Element))
                 {
-                    list.Add(coating.Element);
+                    excludedElements.Add(coating.Element);
                 }
             }
 
@@ -338,9 +338,9 @@ namespace Calvetix.XB.Epma.Data.QLProps
                 }
                 // 測定に酸素がなくてリストにも登録なし
                 if (!containsO 
-                    && !list.Contains(Element.O))
+                    && !excludedElements.Contains(Element.O))
                 {
-                    list.Add(Element.O);
+                    excludedElements.Add(Element.O);
                 }
             }
 
@@ -348,7 +348,7 @@ namespace Calvetix.XB.Epma.Data.QLProps
 
             foreach (QNMeasureProp measureData in qnProcess.MeasureDatas)
             {
-                if (!list.Contains(measureData.Element))
+                if (!excludedElements.Contains(measureData.Element))
                 {
                     ZafQLParam qLParam = new ZafQLParam();
 
@@ -541,7 +541,7 @@ namespace Calvetix.XB.Epma.Data.QLProps
         /// <returns>簡易的なデータ</returns>
         public static QNMeasureProp MakeQNMeasureProp(DataQL dql, PeakListProp pk)
         {
-            CondQLCrystalProp prop = (PropsBase.Clone(dql.GetCrystal())) as CondQLCrystalProp;
+            CondQLCrystalProp crystal = (PropsBase.Clone(dql.GetCrystal())) as CondQLCrystalProp;
             CondQLProp condition = dql.DataFile.Condition as CondQLProp;
 
             double accVol = condition.Beam.AccVoltage.GetValue(VoltageUnit.kV);
@@ -553,10 +553,10 @@ namespace Calvetix.XB.Epma.Data.QLProps
             if (stdIntensities.Count == 0)
             {
                 // 標準試料強度がないときは初期設定値から生成する
-                if (ConfigService.Provider.ChannelCrystals.ContainsKey(prop.Channel)
-                    && ConfigService.Provider.ChannelCrystals[prop.Channel].ContainsKey(prop.Dir))
+                if (ConfigService.Provider.ChannelCrystals.ContainsKey(crystal.Channel)
+                    && ConfigService.Provider.ChannelCrystals[crystal.Channel].ContainsKey(crystal.Dir))
                 {
-                    foreach (StdIntensityProp stdIntensity in ConfigService.Provider.ChannelCrystals[prop.Channel][prop.Dir].Parameter.StdIntensities)
+                    foreach (StdIntensityProp stdIntensity in ConfigService.Provider.ChannelCrystals[crystal.Channel][crystal.Dir].Parameter.StdIntensities)
                     {
                         stdIntensities.Add(PropsBase.Clone(stdIntensity) as StdIntensityProp);
                     }
@@ -567,11 +567,11 @@ namespace Calvetix.XB.Epma.Data.QLProps
 
             // 結果を書き込みで使い　
             qNMeasure.Element = pk.Element;
-            qNMeasure.CrystalName = prop.Name + "/CH" + prop.Channel.ToString();
-            qNMeasure.Channel = prop.Channel;
-            qNMeasure.Dir = prop.Dir;
-            qNMeasure.CrystalType = prop.Type;
-            qNMeasure.CrystalTypeName = prop.Type.ToString();
+            qNMeasure.CrystalName = crystal.Name + "/CH" + crystal.Channel.ToString();
+            qNMeasure.Channel = crystal.Channel;
+            qNMeasure.Dir = crystal.Dir;
+            qNMeasure.CrystalType = crystal.Type;
+            qNMeasure.CrystalTypeName = crystal.Type.ToString();
 
             qNMeasure.BGIntensity = pk.BGIntensity;
             qNMeasure.PeakIntensity = pk.PkIntensity;
@@ -585,12 +585,12 @@ namespace Calvetix.XB.Epma.Data.QLProps
             qNMeasure.StdIntensity = qNMeasure.StdIntensity * dwellTime;
 
             // 定量計算で使われる
-            qNMeasure.Channel = prop.Channel;
-            qNMeasure.Dir = prop.Dir;
+            qNMeasure.Channel = crystal.Channel;
+            qNMeasure.Dir = crystal.Dir;
             qNMeasure.Intensity = pk.NetIntensity;
             qNMeasure.Class = pk.Class;
-            qNMeasure.CrystalTypeName = prop.Name;
-            qNMeasure.CrystalType = prop.Type;
+            qNMeasure.CrystalTypeName = crystal.Name;
+            qNMeasure.CrystalType = crystal.Type;
             qNMeasure.BGPlusWL = new Wavelength(pk.BGPlusWL, WavelengthUnit.mm);
             qNMeasure.BGMinusWL = new Wavelength(pk.BGMinusWL, WavelengthUnit.mm);
             qNMeasure.XRayName = pk.XRayName;
