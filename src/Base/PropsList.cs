@@ -58,8 +58,9 @@ namespace Calvetix.XB.Epma.Base
         /// </summary>
         public bool Remove(T item)
         {
-            dirty = true;
-            return items.Remove(item);
+            bool removed = items.Remove(item);
+            dirty |= removed;
+            return removed;
         }
 
         /// <summary>

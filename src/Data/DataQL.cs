@@ -668,6 +668,7 @@ namespace Calvetix.XB.Epma.Data
                 System.Drawing.Drawing2D.GraphicsPath grpPath = new System.Drawing.Drawing2D.GraphicsPath();
                 grpPath.AddPolygon(points);
                 graphics.SetClip(grpPath);
+                grpPath.Dispose();
             }
             else
             {
@@ -910,6 +911,7 @@ namespace Calvetix.XB.Epma.Data
                     peakStrings.SetOriginName(new PointF(rect.X, rect.Y));
                     peakStrings.SetOriginWidthHeightName(rect.Width, rect.Height);
                 }
+                GraphicsPath.Dispose();
 
                 peakStrings.SetPeaks(peakNames);
                 peakStrings.SetPKColor(pkColor);
@@ -2745,7 +2747,7 @@ namespace Calvetix.XB.Epma.Data
 
             // 見出しをRowStringDataに格納する
             FileOut_Report.AddHeader(reportSpaceBuf + wavelength, maxLengthWavelength + 2);
-            FileOut_Report.AddHeader(reportSpaceBuf + Intensity, maxLengthIntensity + maxLengthIntensity);
+            FileOut_Report.AddHeader(reportSpaceBuf + Intensity, maxLengthIntensity + 2);
             string[] titleRow = FileOut_Report.TitleRow.Split('\n');
             for (int i = 0; i < titleRow.Length - 1; i++)
             {

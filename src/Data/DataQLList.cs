@@ -607,6 +607,10 @@ namespace Calvetix.XB.Epma.Data
                 desktopProp.CopyTo(this.drawProps);
             }
 
+            if (newFont != font)
+            {
+                newFont.Dispose();
+            }
             if (null != font)
             {
                 font.Dispose();
@@ -955,6 +959,7 @@ namespace Calvetix.XB.Epma.Data
                 OptionDisplayProp1 drawProp = this.drawProps.OptionDisplay1;
                 SolidBrush strBrush = new SolidBrush(this.drawProps.GraphDisplay.AxisColor);
                 graphics.DrawString(drawProp.Conditions, strFont, strBrush, new PointF(graphLocX + 5, graphLocY));
+                strBrush.Dispose();
             }
         }
 
@@ -1053,6 +1058,7 @@ namespace Calvetix.XB.Epma.Data
                         graphLocY = graphLocY + strFont.Height + LINEGAP;
                     }
                 }
+                strBrush.Dispose();
             }
         }
 
@@ -1407,6 +1413,7 @@ namespace Calvetix.XB.Epma.Data
                     }
                     p.Dispose();
                 }
+                strBrush.Dispose();
             }
         }
 
@@ -1478,7 +1485,7 @@ namespace Calvetix.XB.Epma.Data
                     DataQL ql = base.dataList[dataIndex] as DataQL;
                     string dataNameText = Calvetix.XB.Epma.Properties.Resources.DataName;
                     dataNameText = dataNameText + ql.GetCrystal().Type.ToString();
-                    graphics.DrawString(dataNameText, strFont, new SolidBrush(Color.Black), point);
+                    graphics.DrawString(dataNameText, strFont, Brushes.Black, point);
                     return;
                 }
             }
@@ -1579,6 +1586,10 @@ namespace Calvetix.XB.Epma.Data
                 }
 
                 drawProps.MaxIntLength = (int)g.MeasureString("99999", newFont).Width;
+                if (newFont != this.defaultFont)
+                {
+                    newFont.Dispose();
+                }
 
                 this.IsReportQL = true;
 

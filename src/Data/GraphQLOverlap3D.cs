@@ -58,6 +58,7 @@ namespace Calvetix.XB.Epma.Data {
                 else multiDefaultFont = this.defaultFont;
                 this.shiftWidth = multiProp.MaxIntLength + (int)graphFontSize * 2 + (int)graphFontSize * multiProp.MultiDisplay.OverlapX / 2;
                 this.shiftHeight = multiDefaultFont.Height * 2 + (multiDefaultFont.Height * multiProp.MultiDisplay.OverlapY) / 2;
+                if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
             }
             else
             {
@@ -76,7 +77,7 @@ namespace Calvetix.XB.Epma.Data {
             int offsetWidth = this.shiftWidth * (multiProp.SpectrumDisp.Count - 1);
 
             int space = offsetWidth - rWidth / 2;
-            if (space > 0) {
+            if (space > 0 && multiProp.SpectrumDisp.Count > 1) {
                 this.shiftWidth -= space / (multiProp.SpectrumDisp.Count - 1);
                 offsetWidth = this.shiftWidth * (multiProp.SpectrumDisp.Count - 1);
                 offsetWidth = Math.Max(offsetWidth, 0);
@@ -86,7 +87,7 @@ namespace Calvetix.XB.Epma.Data {
             int offsetHeight = this.shiftHeight * (multiProp.SpectrumDisp.Count - 1);
 
             space = offsetHeight - rHeight / 2;
-            if (space > 0) {
+            if (space > 0 && multiProp.SpectrumDisp.Count > 1) {
                 this.shiftHeight -= space / (multiProp.SpectrumDisp.Count - 1);
                 offsetHeight = this.shiftHeight * (multiProp.SpectrumDisp.Count - 1);
                 offsetHeight = Math.Max(offsetHeight, 0);
@@ -217,7 +218,8 @@ namespace Calvetix.XB.Epma.Data {
 
             // Connect the origins of the graphs
             if (this._originPoints.Length > 1) {
-                g.DrawLines(new Pen(multiProp.GraphDisplay.AxisColor), this._originPoints);
+                this.myPen.Color = multiProp.GraphDisplay.AxisColor;
+                g.DrawLines(this.myPen, this._originPoints);
             }
         }
 
@@ -260,6 +262,7 @@ namespace Calvetix.XB.Epma.Data {
             if (multiProp.GraphDisplay.GraphFontSize > 0.0)   multiDefaultFont = new Font(this.defaultFont.FontFamily, multiProp.GraphDisplay.GraphFontSize);
             else multiDefaultFont = this.defaultFont;
             g.DrawString(note, multiDefaultFont, this.myBrush, new PointF(param.Coord.X + this.nWidth + (int)this.defaultFont.Size, param.Coord.Y + this.nHeight - this.defaultFont.Height / 2));
+            if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
         }
 
         /// <summary>Draws the note.</summary>
@@ -295,6 +298,8 @@ namespace Calvetix.XB.Epma.Data {
             format.Alignment = StringAlignment.Center;
 
             g.DrawString(this.wavelenLable, multiDefaultFont, this.myBrush, rect, format);
+            format.Dispose();
+            if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
         }
 
         /// <summary>Draws the intensity unit label.</summary>
@@ -312,6 +317,7 @@ namespace Calvetix.XB.Epma.Data {
             g.RotateTransform(270, System.Drawing.Drawing2D.MatrixOrder.Append);
             g.TranslateTransform(this.marginLeft / 5, (this.graphBoundryPoints[0].Y + this.graphBoundryPoints[1].Y) / 2 + size.Width / 2, System.Drawing.Drawing2D.MatrixOrder.Append);
             g.DrawString(this.intensityLable, multiDefaultFont, this.myBrush, 0, 0);
+            if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
             
             g.Restore(state);
         }

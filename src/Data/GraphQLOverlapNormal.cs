@@ -34,9 +34,10 @@ namespace Calvetix.XB.Epma.Data {
             this.dictLabelColor = new List<Color>();
 
             //  Parallel so there is no overlap
-            drawProp.MultiDisplay.OverlapX = 0;
+            QLProps.MultiDisplaySettingsProp p = (QLProps.MultiDisplaySettingsProp)Base.PropsBase.Clone(drawProp);
+            p.MultiDisplay.OverlapX = 0;
 
-            base.SetNewDrawprops(param, drawProp);
+            base.SetNewDrawprops(param, p);
 
             this.CalcGraphSize();
             this.CalcBoundryPoints();
@@ -54,6 +55,7 @@ namespace Calvetix.XB.Epma.Data {
 
                 rHeight = this.height - this.graphTitleSpace - this.graphBottomspace;
                 if (multiProp.Type) rHeight -= multiDefaultFont.Height * 2 * (multiProp.SpectrumDisp.Count - 1);
+                if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
             }
             else
             {
@@ -68,7 +70,7 @@ namespace Calvetix.XB.Epma.Data {
             int offsetHeight = this.shiftHeight * (multiProp.SpectrumDisp.Count - 1);
 
             int space = offsetHeight - rHeight / 2;
-            if (space > 0) {
+            if (space > 0 && multiProp.SpectrumDisp.Count > 1) {
                 this.shiftHeight -= space / (multiProp.SpectrumDisp.Count - 1);
                 offsetHeight = this.shiftHeight * (multiProp.SpectrumDisp.Count - 1);
                 offsetHeight = Math.Max(offsetHeight, 0);
@@ -100,6 +102,7 @@ namespace Calvetix.XB.Epma.Data {
                 if (multiProp.GraphDisplay.GraphFontSize > 0.0)   multiDefaultFont = new Font(this.defaultFont.FontFamily, multiProp.GraphDisplay.GraphFontSize);
                 else multiDefaultFont = this.defaultFont;
                 this.shiftHeight = multiDefaultFont.Height * 2 + (multiDefaultFont.Height * multiProp.MultiDisplay.OverlapY) / 2;
+                if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
             }
             else
             {
@@ -135,7 +138,7 @@ namespace Calvetix.XB.Epma.Data {
             acceptPoints[acceptPoints.Length - 1] = this.graphBoundryPoints[0];
 
             // * Generate a graph area path
-            this.grhPath = new System.Drawing.Drawing2D.GraphicsPath();
+            this.grhPath.Reset();
             this.grhPath.AddPolygon(acceptPoints);
 
             Font multiDefaultFont = this.defaultFont;
@@ -217,6 +220,8 @@ namespace Calvetix.XB.Epma.Data {
                 yOffset += this.shiftHeight;
             }
 
+            if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
+
             // Graph intensity label
             this.DrawIntensityUnitLabel(g);
 
@@ -246,6 +251,7 @@ namespace Calvetix.XB.Epma.Data {
             int xOff = (nWidth * graphnum - (int)size.Width) / 2;
 
             g.DrawString(this.wavelenLable, multiDefaultFont, myBrush, new PointF(this.origin.X + this.marginLeft + xOff, this.origin.Y + height - graphBottomspace + (multiDefaultFont.Height * 2)));
+            if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
         }
         /// <summary>Draws the intensity unit label.</summary>
         /// <param name="g">Graphics</param>
@@ -266,6 +272,7 @@ namespace Calvetix.XB.Epma.Data {
 
             myBrush.Color = multiProp.GraphDisplay.AxisColor;
             g.DrawString(this.intensityLable, multiDefaultFont, myBrush, -yOffset, -this.marginLeft / 3);
+            if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
 
             g.Restore(state);
         }
@@ -316,6 +323,7 @@ namespace Calvetix.XB.Epma.Data {
             else multiDefaultFont = this.defaultFont;
             SizeF size = g.MeasureString(note, multiDefaultFont);
             g.DrawString(note, multiDefaultFont, this.myBrush, param.Coord.X + this.nWidth + (int)this.defaultFont.Size, param.Coord.Y + this.nHeight - size.Height / 2);
+            if (multiDefaultFont != this.defaultFont) multiDefaultFont.Dispose();
         }
 
 		/// <summary>Draws the note.</summary>

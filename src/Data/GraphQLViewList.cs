@@ -104,7 +104,7 @@ namespace Calvetix.XB.Epma.Data {
             string strChannelName = this.crystalProp.Name + "/" + channelLabel;
 
             string strChannelNameChannel = string.Empty;
-            string intensityUnitLabel = "(" + this.drawParams.IntUnit + ")";
+            string wavelengthUnitLabel = "(" + this.drawParams.WLUnit + ")";
 
             // 始めに完全形式をｾｯﾄし、Rectangleに収まるかどうか試す。
             // 加速電圧
@@ -120,7 +120,7 @@ namespace Calvetix.XB.Epma.Data {
             SizeF strSizeAccVoltage;
             SizeF strSizeBeamCurrent;
             SizeF strSizeChannel;
-            SizeF strSizeIntensityUnit;
+            SizeF strSizeWavelengthUnit;
 
 
             int fontSize = 9;
@@ -129,11 +129,11 @@ namespace Calvetix.XB.Epma.Data {
             strSizeAccVoltage = graphics.MeasureString(strAccVoltage, font, wdt);
             strSizeBeamCurrent = graphics.MeasureString(strBeamCurrent, font, wdt);
             strSizeChannel = graphics.MeasureString(strChannelName, font, wdt);
-            strSizeIntensityUnit = graphics.MeasureString(intensityUnitLabel, font, wdt);
+            strSizeWavelengthUnit = graphics.MeasureString(wavelengthUnitLabel, font, wdt);
             font.Dispose();
 
             // 文字列幅の計算（必要な幅で計算する）
-            if (this.width > strSizeAccVoltage.Width + strSizeBeamCurrent.Width + strSizeChannel.Width + strSizeIntensityUnit.Width) {
+            if (this.width > strSizeAccVoltage.Width + strSizeBeamCurrent.Width + strSizeChannel.Width + strSizeWavelengthUnit.Width) {
                 // 完全形式で収まる
                 strChannelNameChannel = strAccVoltage + "-" + strBeamCurrent + strChannelName;
             } else {

@@ -71,8 +71,16 @@ namespace Calvetix.XB.Epma.Service
                 new XElement("PeakList", typicalPeakList.Select(peak => XElement.Parse(peak.SaveXml()))));
             byte[] bytes = Encoding.UTF8.GetBytes(stx.ToString());
             FileStream stream = new FileStream(folder + "\\" + name + "_stx", FileMode.Create, FileAccess.ReadWrite);
-            stream.Write(bytes, 0, bytes.Length);
-            stream.Flush();
+            try
+            {
+                stream.Write(bytes, 0, bytes.Length);
+                stream.Flush();
+            }
+            catch
+            {
+                stream.Dispose();
+                throw;
+            }
             return stream;
         }
         #endregion

@@ -200,7 +200,21 @@ namespace Epma.Tests
             display.MultiDisplay.ThreeD = threeD;
             display.MultiDisplay.CommonXAxis = commonXAxis;
             Assert.True(Spectra.InkPixels(list.MakeImage(800, 600, display)) > 2000);
+            Assert.Equal(display.MultiDisplay.OverlapX, (list.DrawProps as MultiDisplaySettingsProp).MultiDisplay.OverlapX);
             Assert.True(Spectra.InkPixels(list.MakeThumbnail(200, 150)) > 200);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void MultiDisplay_OverlayOfOneSpectrum_DrawsInAnAreaSmallerThanItsTitle(bool threeD)
+        {
+            DataQLList list = MeasuredList();
+            MultiDisplaySettingsProp display = Props(list).MultiDispSettings;
+            display.MultiDisplay.Type = WaveDisplayType.Overlay;
+            display.MultiDisplay.ThreeD = threeD;
+            display.SpectrumDisp.RemoveAt(1);
+            Assert.NotNull(list.MakeImage(300, 20, display));
         }
 
         [Fact]

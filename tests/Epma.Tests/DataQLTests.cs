@@ -278,6 +278,7 @@ namespace Epma.Tests
             string[] fe = rows.Single(row => row.Contains("1.9360")).Split('\t');
             Assert.Equal("1.9360", fe[0].Trim());
             Assert.Equal("1020.00", fe[1].Trim());
+            Assert.Equal("  1020.00000".Length, fe[1].TrimEnd('\n').Length); // the widest intensity padded by two
             Assert.Equal(501, rows.Count(row => row.EndsWith("\n") && !row.Contains("Wavelength")));
         }
 

@@ -82,6 +82,8 @@ namespace Epma.Tests
             prop.ClearDirty();
             Assert.False(prop.Dirty);
 
+            Assert.False(prop.QLProcess.PeakLists.Remove(new PeakListProp()));
+            Assert.False(prop.Dirty);
             prop.QLProcess.PeakLists.RemoveAt(0);
             Assert.True(prop.Dirty);
         }

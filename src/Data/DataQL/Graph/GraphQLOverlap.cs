@@ -122,6 +122,10 @@ namespace Calvetix.XB.Epma.Data
                     this.graphTitleSpace = font.Height * 2;
                 }
                 this.graphTitleLayout = new PointF((float) (this.origin.X + (this.width / 3.0)), this.origin.Y + font.Height);
+                if (font != this.defaultFont)
+                {
+                    font.Dispose();
+                }
             }
             else
             {
@@ -147,6 +151,10 @@ namespace Calvetix.XB.Epma.Data
                     font = new Font(this.defaultFont.FontFamily, this.multiProp.GraphDisplay.GraphFontSize);
                 }
                 this.graphBottomspace = font.Height * 4;
+                if (font != this.defaultFont)
+                {
+                    font.Dispose();
+                }
             }
             else
             {
@@ -178,6 +186,10 @@ namespace Calvetix.XB.Epma.Data
                 else
                 {
                     this.marginRight = this.multiProp.MaxNoteLength + ((int) font.Size);
+                }
+                if (font != this.defaultFont)
+                {
+                    font.Dispose();
                 }
             }
             else
